@@ -1,0 +1,3 @@
+namespace DevExpress.XtraGantt.Chart.Interactions {
+	enum AutoScrollDirection { None, Left, Right }
+}

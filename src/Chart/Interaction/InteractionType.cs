@@ -1,0 +1,3 @@
+namespace DevExpress.XtraGantt.Chart.Interactions {
+	public enum InteractionType { None, Move, LeftResize, ChangeFinish, ChangeProgress, CreateDependency, EditDependency }
+}

@@ -1,0 +1,7 @@
+namespace DevExpress.XtraGantt.Options {
+    public enum ScheduleMode {
+        Default,
+        Auto,
+        Manual
+    }
+}

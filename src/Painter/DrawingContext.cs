@@ -1,0 +1,6 @@
+namespace DevExpress.XtraGantt.Painter {
+    internal enum DrawingContext {
+        Regular,
+        Printing
+    }
+}

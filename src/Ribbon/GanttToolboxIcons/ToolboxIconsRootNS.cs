@@ -1,0 +1,7 @@
+using DevExpress.Utils;
+using DevExpress.Utils.Svg;
+
+namespace DevExpress.XtraGantt.ToolboxIcons {
+	class ToolboxIconsRootNS {
+	}
+}

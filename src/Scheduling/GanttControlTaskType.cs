@@ -1,0 +1,7 @@
+namespace DevExpress.XtraGantt.Scheduling {
+    public enum GanttControlTaskType {
+        Task,
+        SummaryTask,
+        Milestone
+    }
+}

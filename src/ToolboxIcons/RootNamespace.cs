@@ -1,0 +1,6 @@
+namespace DevExpress.XtraGantt {
+	namespace ToolboxIcons { 
+		class ToolboxIconsRootNS {
+		}
+	}
+}

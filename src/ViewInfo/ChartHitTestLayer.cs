@@ -1,0 +1,7 @@
+namespace DevExpress.XtraGantt.ViewInfo {
+    internal enum ChartHitTestLayer {
+        None,
+        Task,
+        Dependency
+    }
+}

@@ -1,0 +1,10 @@
+using DevExpress.XtraBars.Commands.Ribbon;
+using DevExpress.XtraGantt.Localization;
+
+namespace DevExpress.XtraGantt.Ribbon {
+    public class GanttFormatRibbonPage : ControlCommandBasedRibbonPage {
+        public override string DefaultText {
+            get { return GanttLocalizer.GetString(GanttStringId.FormatRibbonPageCaption); }
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using DevExpress.XtraBars.Commands.Ribbon;
+using DevExpress.XtraGantt.Localization;
+
+namespace DevExpress.XtraGantt.Ribbon {
+    public class  GanttViewRibbonPage : ControlCommandBasedRibbonPage {
+        public override string DefaultText {
+            get {
+                return GanttLocalizer.GetString(GanttStringId.ViewRibbonPageCaption);
+            }
+        }
+    }
+}
