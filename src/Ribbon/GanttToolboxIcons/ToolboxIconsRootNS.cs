@@ -1,7 +1,0 @@
-using DevExpress.Utils;
-using DevExpress.Utils.Svg;
-
-namespace DevExpress.XtraGantt.ToolboxIcons {
-	class ToolboxIconsRootNS {
-	}
-}
