@@ -7,7 +7,6 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraGantt.Chart;
 using DevExpress.XtraGantt.Chart.Interactions;
 using DevExpress.XtraGantt.Chart.Item.Task;
-using DevExpress.XtraGantt.Internal.Automation;
 using DevExpress.XtraGantt.Scrolling;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Internal;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Collections;
-using DevExpress.XtraGantt.GanttViewInfo;
 using DevExpress.XtraTreeList.Data;
 using DevExpress.XtraTreeList;
 

@@ -8,7 +8,6 @@ using DevExpress.Utils.Colors;
 using System.Linq;
 using DevExpress.Utils.Serializing;
 using DevExpress.XtraGantt.Localization;
-using DevExpress.XtraGantt.GanttViewInfo;
 using DevExpress.XtraGantt.Options;
 using DevExpress.Utils.Controls;
 using DevExpress.XtraEditors;

@@ -4,7 +4,6 @@ namespace DevExpress.XtraGantt {
 	using DevExpress.XtraTreeList.Nodes;
 	using DevExpress.XtraGantt.Chart.Item.Dependency;
 	using DevExpress.XtraGantt.Scheduling;
-	using DevExpress.XtraGantt.Chart.Text;
 	public partial class GanttControl {
 		int customCalcTaskDependencyCountSubscriptions;
 		CustomCalcTaskDependencyEventArgs customCalcTaskDependencyEventArgs = new CustomCalcTaskDependencyEventArgs();

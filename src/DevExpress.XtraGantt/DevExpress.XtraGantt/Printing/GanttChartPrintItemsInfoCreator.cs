@@ -1,5 +1,4 @@
 using DevExpress.XtraGantt.Scheduling;
-using DevExpress.XtraGantt.Services;
 using DevExpress.XtraGantt.ViewInfo;
 using DevExpress.XtraGantt.Chart;
 using DevExpress.XtraGantt.Chart.Item.Task;

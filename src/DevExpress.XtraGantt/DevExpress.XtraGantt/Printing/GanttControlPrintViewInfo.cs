@@ -1,6 +1,5 @@
 using DevExpress.Utils;
 using DevExpress.Utils.Paint;
-using DevExpress.XtraGantt.Services;
 using DevExpress.XtraGantt.ViewInfo;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Printing;

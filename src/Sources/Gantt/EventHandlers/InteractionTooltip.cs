@@ -8,7 +8,6 @@ using DevExpress.Utils.Drawing;
 using DevExpress.XtraGantt.Chart;
 using DevExpress.Utils;
 using DevExpress.Utils.Text;
-using DevExpress.XtraGantt.Chart.Painters;
 using DevExpress.Utils.Text.Internal;
 using DevExpress.Utils.Drawing.Animation;
 using System.Windows.Forms;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using DevExpress.XtraGantt.Base.Scheduling;
-using DevExpress.XtraGantt.Scheduling.Serialization;
 
 namespace DevExpress.XtraGantt.Scheduling {
 	[TypeConverter("DevExpress.XtraGantt.Design.TypeConverters.WorkDayOfWeekTypeConverter, DevExpress.XtraGantt.v20.1.Design, Version=20.1.3.0, Culture=neutral, PublicKeyToken=b88d1754d700e49a")]
