@@ -23,7 +23,7 @@ namespace DevExpress.XtraGantt {
             prop = value;
             OnChanged(new BaseOptionChangedEventArgs(name, temp, value));
         }
-        protected internal virtual void Scale(Utils.DPI.ScaleHelper scaleHelper) {
+        protected internal virtual void Scale(DevExpress.Utils.DPI.ScaleHelper scaleHelper) {
         }
     }
 }

@@ -1,6 +1,6 @@
 namespace DevExpress.XtraGantt.Scheduling {
     public enum GanttControlTaskType {
-        Task,
+        RegularTask,
         SummaryTask,
         Milestone
     }

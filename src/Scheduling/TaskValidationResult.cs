@@ -3,7 +3,7 @@ namespace DevExpress.XtraGantt.Scheduling {
     [Flags]
     public enum TaskValidationResult {
         Valid = 0,
-        InvalidStart = 1,
-        InvalidEnd = 2
+        StartInNonWorkTime = 1,
+        FinishInNonWorkTime = 2
     }
 }

@@ -520,7 +520,7 @@ namespace DevExpress.XtraGantt {
 				}
 			}
 			else {
-				TimeSpan? shift = CalcDuration(finishDate, lastTask.ScheduledFinishDate.Value);
+				TimeSpan? shift = CalcDuration(lastTask.ScheduledFinishDate.Value, finishDate);
 				for(int i = 0; i < Tasks.Count; i++) {
 					GanttControlTask task = Tasks[i];
 					task.ScheduledFinishDate = CalcFinishDate(task.ScheduledStartDate, task.ScheduledDuration + shift);

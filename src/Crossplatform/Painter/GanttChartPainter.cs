@@ -120,7 +120,7 @@ namespace DevExpress.XtraGantt.Painter {
 			}
 		}
 		protected internal virtual void DrawRows(GraphicsCache cache, GanttChartViewInfo viewInfo) {
-			Color lineColor = viewInfo.GanttControl.Appearance.ChartHorzLine.GetBackColor();
+			Color lineColor = viewInfo.GanttViewInfo.PaintAppearance.ChartHorzLine.GetBackColor();
 			if(lineColor == Color.Empty || !viewInfo.GanttControl.OptionsView.ShowHorzLines)
 				return;
 			RowsInfo rowsInfo = viewInfo.GanttViewInfo.RowsInfo;
@@ -178,7 +178,7 @@ namespace DevExpress.XtraGantt.Painter {
 		}
 		protected internal virtual void DrawColumnBackground(GraphicsCache cache, GanttChartViewInfo viewInfo, GanttTimescaleColumn column) {
 			GanttControlViewInfo info = viewInfo.GanttViewInfo;
-			AppearanceObject app = column.IsWorkTime ? info.PaintAppearance.ChartNonWorkTime : info.PaintAppearance.ChartWorkTime;
+			AppearanceObject app = column.IsWorkTime ? info.PaintAppearance.ChartWorkTime : info.PaintAppearance.ChartNonWorkTime;
 			Rectangle bg = Rectangle.Intersect(column.VisibleBounds, viewInfo.TimescaleContentBounds);
 			cache.Paint.FillRectangle(cache, app, bg);
 			int lineSize = info.ScaleIntegerInternal(1);

@@ -90,7 +90,7 @@ namespace DevExpress.XtraGantt {
 			UpdateRangeClientWholeRange();
 			UpdateRangeClientItems();
 		}
-		protected virtual void UpdateRangeClientWholeRange() {
+		protected internal virtual void UpdateRangeClientWholeRange() {
 			if(RangeControlClient == null)
 				return;
 			RangeControlClient.SetWholeRange(ViewInfo.ChartViewInfo.StartDate, ViewInfo.ChartViewInfo.FinishDate);

@@ -94,6 +94,8 @@ namespace DevExpress.XtraGantt {
 				if(visibleIndicesCache != null)
 					LohPooled.ArrayPool.Put<int>(visibleIndicesCache);
 				visibleIndicesCache = LohPooled.ArrayPool.Get<int>(count);
+				for(int i = 0; i < visibleIndicesCache.Length; i++)
+					visibleIndicesCache[i] = -1;
 			}
 		}
 		protected override int GetVisibleIndexByNodeCore(TreeListNode node) {

@@ -101,8 +101,20 @@ namespace DevExpress.XtraGantt {
 			return new DevExpress.XtraGantt.Exceptions.ExceptionRuleCollection(this);
 		}
 		protected internal virtual void OnExceptionRuleCollectionChanged(DevExpress.Utils.CollectionChangedAction action, DevExpress.XtraGantt.Base.Scheduling.ExceptionRule exception) {
+			OnScheduleChanged();
 		}
 		protected internal virtual void OnWorkWeekRuleChanged(WorkDayOfWeek day) {
+			OnScheduleChanged();
+		}
+		void OnScheduleChanged() {
+			scheduleCalculatorCore = CreatesScheduleCalculator();
+			if(!TasksAreLoaded)
+				return;
+			foreach(GanttControlTask task in Tasks) {
+				SchedulingStrategy.Calculate(task, task.Node.Id);
+				UpdateChartStartAndFinish(task);
+			}
+			LayoutChanged();
 		}
 	}
 }

@@ -45,10 +45,10 @@ namespace DevExpress.XtraGantt.Printing {
         protected override GanttDependencyPainter CreateDependencyPainter() {
             return base.CreateDependencyPainter();
         }
-        protected override Chart.Item.Task.CustomDrawTaskDependencyEventArgs CreateCustomDrawDependencyArgs(GraphicsCache cache, GanttChartViewInfo viewInfo, GanttTaskDependencyInfo dependency) {
+        protected override CustomDrawTaskDependencyEventArgs CreateCustomDrawDependencyArgs(GraphicsCache cache, GanttChartViewInfo viewInfo, GanttTaskDependencyInfo dependency) {
             return base.CreateCustomDrawDependencyArgs(cache, viewInfo, dependency);
         }
-        protected override Chart.Item.Task.CustomDrawTaskEventArgs CreateCustomDrawTaskEventArgs(GraphicsCache cache, GanttChartViewInfo viewInfo, Chart.Item.Task.GanttChartTaskInfo taskInfo, System.Action defaultDraw) {
+        protected override CustomDrawTaskEventArgs CreateCustomDrawTaskEventArgs(GraphicsCache cache, GanttChartViewInfo viewInfo, Chart.Item.Task.GanttChartTaskInfo taskInfo, System.Action defaultDraw) {
             return base.CreateCustomDrawTaskEventArgs(cache, viewInfo, taskInfo, defaultDraw);
         }
         protected override Chart.Item.Task.GanttChartTaskPainter CreateTaskPainter() {

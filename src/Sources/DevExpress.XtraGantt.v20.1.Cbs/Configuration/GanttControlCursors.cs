@@ -53,7 +53,7 @@ namespace DevExpress.XtraGantt.GanttCursors {
 		public static Cursor Move {
 			get {
 				if(move == null) {
-					move = LoadCursor("Move");
+					move = LoadCursorFromResources("Move");
 				}
 				return move;
 			} 
@@ -61,7 +61,7 @@ namespace DevExpress.XtraGantt.GanttCursors {
 		public static Cursor Progress {
 			get {
 				if(progress == null) {
-					progress = LoadCursor("Progress"); 
+					progress = LoadCursorFromResources("Progress"); 
 				}
 				return progress;
 			}
@@ -70,7 +70,7 @@ namespace DevExpress.XtraGantt.GanttCursors {
 		public static Cursor Resize {
 			get {
 				if(resize == null) {
-					resize = LoadCursor("Resize"); 
+					resize = LoadCursorFromResources("Resize"); 
 				}
 				return resize;
 			}
@@ -80,7 +80,7 @@ namespace DevExpress.XtraGantt.GanttCursors {
 		public static Cursor CreateDependency {
 			get {
 				if(createDependency == null) {
-					createDependency = LoadCursor("CreateDependency"); 
+					createDependency = LoadCursorFromResources("CreateDependency"); 
 				}
 				return createDependency;
 			}
@@ -89,7 +89,7 @@ namespace DevExpress.XtraGantt.GanttCursors {
 		public static Cursor RemoveDependency {
 			get {
 				if(removeDependency == null) {
-					removeDependency = LoadCursor("RemoveDependency"); 
+					removeDependency = LoadCursorFromResources("RemoveDependency"); 
 				}
 				return removeDependency;
 			}

@@ -7,7 +7,7 @@ namespace DevExpress.XtraGantt {
 	public delegate void CustomTaskDisplayTextEventHandler(object sender, CustomTaskDisplayTextEventArgs e);
 	public delegate void CustomTaskProgressEventHandler(object sender, CustomTaskProgressEventArgs e);
 	public delegate void CustomTaskSchedulingEventHandler(object sender, CustomTaskSchedulingEventArgs e);
-	public enum DependencyDisplayMode { BehindText, InFrontOfText }
+	public enum GanttDependencyDisplayMode { UnderTasks, OverTasks }
 	public enum DependencyType { FinishToStart, FinishToFinish, StartToFinish, StartToStart }
 	public enum GanttFixedPanel { Default, Tree, Chart, None }
 	public enum GanttPanelVisibility { Default, Tree, Chart, Both }

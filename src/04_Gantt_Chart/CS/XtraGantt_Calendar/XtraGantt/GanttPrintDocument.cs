@@ -2,6 +2,7 @@ using System.Drawing;
 using System.Drawing.Printing;
 using System.Linq;
 using System.Windows.Forms;
+using DevExpress.XtraPrinting;
 
 namespace DevExpress.XtraGantt {
 	class GanttPrinterSettings : PrinterSettings {
@@ -39,7 +40,7 @@ namespace DevExpress.XtraGantt {
 			int count = toPage - fromPage + 1;
 			if(count < 0) throw new System.ArgumentException();
 			int start = System.Math.Min(pageCount, System.Math.Max(0, fromPage - 1));
-			int end = (start > pageCount - 1) ? 0 : System.Math.Min(pageCount, count);
+			int end = (start > pageCount - 1) ? 0 : System.Math.Min(pageCount - start, count);
 			return new GanttPrintDocumentHelper.PrintRange(start, end);
 		}
 		PageSettings CreateDefaultPageSettings(SizeF pageSize, MarginsF pageMargin) {
@@ -79,7 +80,7 @@ namespace DevExpress.XtraGantt {
 				base.OnPrintPage(e);
 				return;
 			}
-			var pageRect = PrintPages.Pages[PrintedPageCount];
+			var pageRect = PrintPages.Pages[PrintRange.Start + PrintedPageCount];
 			Print(e.Graphics, GanttPrintDocumentHelper.ToDrawingRectangle(pageRect), e.MarginBounds.Location);
 			++PrintedPageCount;
 			e.HasMorePages = PrintedPageCount < PrintRange.Count;

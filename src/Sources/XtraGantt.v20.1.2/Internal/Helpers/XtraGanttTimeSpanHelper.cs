@@ -2,7 +2,7 @@ using System;
 
 namespace DevExpress.XtraGantt.Internal.Helpers {
     public class GanttDateTimeFormatHelper {
-        public GanttDateTimeFormatHelper(ViewInfo.GanttChartViewInfo viewInfo) {
+        public GanttDateTimeFormatHelper(XtraGantt.ViewInfo.GanttChartViewInfo viewInfo) {
             this.ViewInfo = viewInfo;
             this.MillisecondFormat = new GanttMillisecondDisplayFormat(this.ViewInfo);
             this.SecondFormat = new GanttSecondDisplayFormat(this.ViewInfo);
@@ -23,7 +23,7 @@ namespace DevExpress.XtraGantt.Internal.Helpers {
         public GanttQuarterDisplayFormat QuarterFormat { get; private set; }
         public GanttHalfDisplayFormat HalfFormat { get; private set; }
         public GanttYearDisplayFormat YearFormat { get; private set; }
-        public ViewInfo.GanttChartViewInfo ViewInfo { get; private set; }
+        public XtraGantt.ViewInfo.GanttChartViewInfo ViewInfo { get; private set; }
         public void Reset() {
             this.MillisecondFormat.Reset();
             this.SecondFormat.Reset();

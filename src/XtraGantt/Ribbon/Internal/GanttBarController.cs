@@ -1,0 +1,6 @@
+using DevExpress.XtraBars.Commands;
+
+namespace DevExpress.XtraGantt.Ribbon.Internal {
+    class GanttBarController : ControlCommandBarControllerBase<GanttControl, GanttCommandId> {
+    }
+}

@@ -1,0 +1,23 @@
+// Stand-in for namespaces of the maker's suite (which cannot be had here) that src/ only imports.
+namespace DevExpress.Data.ExpressionEditor { class Placeholder { } }
+namespace DevExpress.Data.Filtering { class Placeholder { } }
+namespace DevExpress.Data.Filtering.Exceptions { class Placeholder { } }
+namespace DevExpress.Data.Helpers.Observables { class Placeholder { } }
+namespace DevExpress.Data.Printing { class Placeholder { } }
+namespace DevExpress.Data.Selection { class Placeholder { } }
+namespace DevExpress.Data.Tree { class Placeholder { } }
+namespace DevExpress.Internal { class Placeholder { } }
+namespace DevExpress.LookAndFeel.Helpers { class Placeholder { } }
+namespace DevExpress.Printing { class Placeholder { } }
+namespace DevExpress.Skins.Internal { class Placeholder { } }
+namespace DevExpress.Utils.About { class Placeholder { } }
+namespace DevExpress.Utils.Behaviors { class Placeholder { } }
+namespace DevExpress.Utils.Colors { class Placeholder { } }
+namespace DevExpress.Utils.Diagnostics { class Placeholder { } }
+namespace DevExpress.Utils.Helpers { class Placeholder { } }
+namespace DevExpress.Utils.Internal { class Placeholder { } }
+namespace DevExpress.Utils.Localization.Internal { class Placeholder { } }
+namespace DevExpress.Utils.Text.Internal { class Placeholder { } }
+namespace DevExpress.Utils.VisualEffects { class Placeholder { } }
+namespace DevExpress.XtraEditors.Controls { class Placeholder { } }
+namespace DevExpress.XtraEditors.Drawing { class Placeholder { } }
