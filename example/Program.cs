@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
+using DevExpress.Utils;
 using DevExpress.XtraBars.Ribbon;
 using DevExpress.XtraGantt;
 using DevExpress.XtraGantt.Ribbon.Internal;
@@ -51,6 +52,9 @@ namespace GanttExample {
 			gantt.DataSource = tasks;
 			gantt.DependencySource = dependencies;
 			gantt.ExpandAll();
+			gantt.OptionsCustomization.AllowModifyTasks = DefaultBoolean.True;
+			gantt.OptionsCustomization.AllowModifyProgress = DefaultBoolean.True;
+			gantt.OptionsCustomization.AllowModifyDependencies = DefaultBoolean.True;
 			new GanttRunTimeBarsGenerator(gantt, null).AddNewBars();
 			Application.Run(form);
 		}

@@ -25,6 +25,7 @@ namespace DevExpress.XtraGantt.ViewInfo {
 		ObjectState dependencyState;
 		GanttChartItemsInfoCreator itemsInfoCreator;
 		double zoomFactor;
+		DateTime visibleStart = DateTime.MaxValue, visibleFinish = DateTime.MinValue;
 		public GanttChartViewInfo(GanttControlViewInfo viewInfo) {
 			GanttViewInfo = viewInfo;
 			RulerCalculator = CreateRulerCalculator();
@@ -69,11 +70,8 @@ namespace DevExpress.XtraGantt.ViewInfo {
 		protected internal virtual int GetChartRowMinHeight() {
 			return ElementsLookAndFeel.GetTaskElementMinSize(GanttViewInfo.GInfo.Cache, GanttChartItemType.Task).Height + ElementsLookAndFeel.GetRowPadding().Height;
 		}
-		internal static long GetUnitTicks(GanttTimescaleUnit unit) {
-			return unitTicks[(int)unit];
-		}
 		double CalcZoomFactor(GanttTimescaleUnit unit, int count) {
-			return GanttViewInfo.ScaleIntegerInternal(DefaultColumnWidth) * GanttControl.TimescaleColumnSize / 100d / GetUnitTicks(unit) / count;
+			return GanttViewInfo.ScaleIntegerInternal(DefaultColumnWidth) * GanttControl.TimescaleColumnSize / 100d / unitTicks[(int)unit] / count;
 		}
 		public void CalcViewInfo(Rectangle bounds, GraphicsCache cache) {
 			int indent = GetScrollIndent();
@@ -91,6 +89,8 @@ namespace DevExpress.XtraGantt.ViewInfo {
 			StartDate = controller.CheckStartDateTicks(CalcStartDateCore());
 			DateTime finish = GanttControl.GetChartFinishDate();
 			finish = AddTicks(finish < StartDate ? StartDate : finish, GetIndent(GanttControl.TimescaleRightIndent) / ZoomFactor);
+			if(finish < visibleFinish)
+				finish = visibleFinish;
 			ContentWidth = Math.Max(ContentBounds.Width, (controller.CheckFinishDateTicks(finish).Ticks - StartDate.Ticks) * ZoomFactor);
 			FinishDate = AddTicks(StartDate, ContentWidth / ZoomFactor);
 		}
@@ -98,7 +98,8 @@ namespace DevExpress.XtraGantt.ViewInfo {
 			DateTime start = GanttControl.GetChartStartDate();
 			if(start == DateTime.MinValue || start == DateTime.MaxValue)
 				start = DateTime.Today;
-			return AddTicks(start, -GetIndent(GanttControl.TimescaleLeftIndent) / ZoomFactor);
+			start = AddTicks(start, -GetIndent(GanttControl.TimescaleLeftIndent) / ZoomFactor);
+			return start < visibleStart ? start : visibleStart;
 		}
 		int GetIndent(int indent) {
 			return indent < 0 ? GanttViewInfo.ScaleIntegerInternal(DefaultIndent) : indent;
@@ -133,6 +134,8 @@ namespace DevExpress.XtraGantt.ViewInfo {
 		public void SetVisibleRange(DateTime start, DateTime finish) {
 			if(finish <= start || ContentBounds.Width <= 0)
 				return;
+			visibleStart = start;
+			visibleFinish = finish;
 			ZoomFactor = ContentBounds.Width / (double)(finish.Ticks - start.Ticks);
 			UpdateMainTimeRulerUnit();
 			CalcRange();
@@ -194,10 +197,20 @@ namespace DevExpress.XtraGantt.ViewInfo {
 				options.SetParams(unit, 1);
 		}
 		void CalcTasksInfo(GraphicsCache cache) {
+			List<GanttChartTaskInfo> oldInfos = new List<GanttChartTaskInfo>(TasksInfo);
 			ItemsInfoCreator.ResetCache();
 			RowsInfo rows = GanttViewInfo.RowsInfo;
-			for(int i = 0; i < rows.Count; i++)
-				ItemsInfoCreator.CreateTaskInfo(TasksInfo.Count, (GanttControlNode)rows[i].Node, rows[i].Bounds);
+			for(int i = 0; i < rows.Count; i++) {
+				GanttControlNode node = (GanttControlNode)rows[i].Node;
+				GanttControlTask task = GanttControl.Tasks[node.Id];
+				if(task == null || !task.IsReady)
+					continue;
+				GanttChartItemType type = task.Type == GanttControlTaskType.SummaryTask ? GanttChartItemType.SummaryTask : task.IsMilestone ? GanttChartItemType.Milestone : GanttChartItemType.Task;
+				GanttChartTaskInfo info = oldInfos.Find(item => item.Task == task && item.Type == type);
+				if(info != null)
+					TasksInfo.Add(info);
+				ItemsInfoCreator.CreateTaskInfo(info != null ? TasksInfo.Count - 1 : TasksInfo.Count, node, rows[i].Bounds);
+			}
 			foreach(GanttChartTaskInfo info in TasksInfo)
 				info.Calc(cache, this);
 		}

@@ -23,6 +23,7 @@ namespace DevExpress.XtraGantt.Handler {
 			GanttControlHitInfo hitInfo = gantt.CalcHitInfo(e.Location);
 			if(hitInfo.InChart) {
 				chartPressed = true;
+				gantt.Focus();
 				ChartHandler.OnMouseDown(e, hitInfo.ChartHitTest);
 			}
 			else if(hitInfo.InSplitter) {
