@@ -17,8 +17,6 @@ namespace DevExpress.XtraGantt.ViewInfo {
 	public class GanttChartViewInfo {
 		const int DefaultColumnWidth = 40, DefaultIndent = 40, ArrowSize = 8, DependencyIndent = 8, HitIndent = 3;
 		const double ZoomStep = 1.5;
-		static readonly long[] unitTicks = { TimeSpan.TicksPerMillisecond, TimeSpan.TicksPerSecond, TimeSpan.TicksPerMinute, TimeSpan.TicksPerHour, TimeSpan.TicksPerDay,
-			7 * TimeSpan.TicksPerDay, 30 * TimeSpan.TicksPerDay, 91 * TimeSpan.TicksPerDay, 182 * TimeSpan.TicksPerDay, 365 * TimeSpan.TicksPerDay };
 		readonly Dictionary<int, ObjectState> taskStates = new Dictionary<int, ObjectState>();
 		readonly Dictionary<int, InteractionType> taskInteractions = new Dictionary<int, InteractionType>();
 		GanttControlDependency stateDependency;
@@ -71,7 +69,7 @@ namespace DevExpress.XtraGantt.ViewInfo {
 			return ElementsLookAndFeel.GetTaskElementMinSize(GanttViewInfo.GInfo.Cache, GanttChartItemType.Task).Height + ElementsLookAndFeel.GetRowPadding().Height;
 		}
 		double CalcZoomFactor(GanttTimescaleUnit unit, int count) {
-			return GanttViewInfo.ScaleIntegerInternal(DefaultColumnWidth) * GanttControl.TimescaleColumnSize / 100d / unitTicks[(int)unit] / count;
+			return GanttViewInfo.ScaleIntegerInternal(DefaultColumnWidth) * GanttControl.TimescaleColumnSize / 100d / TimescaleRulerCalculator.GetUnitTicks(unit) / count;
 		}
 		public void CalcViewInfo(Rectangle bounds, GraphicsCache cache) {
 			int indent = GetScrollIndent();

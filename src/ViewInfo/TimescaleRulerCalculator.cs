@@ -11,6 +11,9 @@ namespace DevExpress.XtraGantt.ViewInfo {
 		const long TicksPerMonth = 26297460000000L;
 		static readonly long[] unitTicks = { TimeSpan.TicksPerMillisecond, TimeSpan.TicksPerSecond, TimeSpan.TicksPerMinute, TimeSpan.TicksPerHour, TimeSpan.TicksPerDay, 7 * TimeSpan.TicksPerDay, TicksPerMonth, 3 * TicksPerMonth, 6 * TicksPerMonth, 12 * TicksPerMonth };
 		readonly GanttDateTimeFormatHelper formatHelper;
+		internal static long GetUnitTicks(GanttTimescaleUnit unit) {
+			return unitTicks[(int)unit];
+		}
 		public TimescaleRulerCalculator(GanttChartViewInfo viewInfo) {
 			ViewInfo = viewInfo;
 			formatHelper = new GanttDateTimeFormatHelper(viewInfo);
