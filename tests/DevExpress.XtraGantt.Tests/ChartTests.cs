@@ -9,14 +9,6 @@ using Xunit;
 
 namespace DevExpress.XtraGantt.Tests {
 	public class ChartTests {
-		public class TaskItem {
-			public int ID { get; set; }
-			public int ParentID { get; set; }
-			public string Name { get; set; }
-			public DateTime StartDate { get; set; }
-			public DateTime FinishDate { get; set; }
-			public string Predecessors { get; set; }
-		}
 		static readonly DateTime Start = new DateTime(2020, 6, 1);
 		static GanttControl CreateGantt(Form form) {
 			var gantt = new GanttControl { Dock = DockStyle.Fill };

@@ -10,13 +10,6 @@ using Xunit;
 
 namespace DevExpress.XtraGantt.Tests {
 	public class CommandsTests {
-		public class TaskItem {
-			public int ID { get; set; }
-			public int ParentID { get; set; }
-			public string Name { get; set; }
-			public DateTime StartDate { get; set; }
-			public DateTime FinishDate { get; set; }
-		}
 		static GanttControl CreateGantt(Form form) {
 			var gantt = new GanttControl { Dock = DockStyle.Fill };
 			gantt.ChartMappings.TextFieldName = "Name";

@@ -11,14 +11,6 @@ using Xunit;
 
 namespace DevExpress.XtraGantt.Tests {
 	public class InteractionTests {
-		public class TaskItem {
-			public int ID { get; set; }
-			public string Name { get; set; }
-			public DateTime StartDate { get; set; }
-			public DateTime FinishDate { get; set; }
-			public double Progress { get; set; }
-			public string Predecessors { get; set; }
-		}
 		class TestGantt : GanttControl {
 			public void Down(Point p, MouseButtons b = MouseButtons.Left) { OnMouseDown(new MouseEventArgs(b, 1, p.X, p.Y, 0)); }
 			public void Move(Point p, MouseButtons b = MouseButtons.None) { OnMouseMove(new MouseEventArgs(b, 0, p.X, p.Y, 0)); }

@@ -8,7 +8,6 @@ using DevExpress.XtraGantt.Chart.Item.Task;
 using DevExpress.XtraGantt.Localization;
 using DevExpress.XtraGantt.Printing;
 using Xunit;
-using TaskItem = DevExpress.XtraGantt.Tests.InteractionTests.TaskItem;
 
 namespace DevExpress.XtraGantt.Tests {
 	public class LocalizationTests {

@@ -5,7 +5,6 @@ using System.Drawing.Printing;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
-using TaskItem = DevExpress.XtraGantt.Tests.InteractionTests.TaskItem;
 
 namespace DevExpress.XtraGantt.Tests {
 	public class PrintingTests {
