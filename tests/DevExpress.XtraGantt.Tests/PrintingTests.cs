@@ -4,6 +4,8 @@ using System.Drawing;
 using System.Drawing.Printing;
 using System.Linq;
 using System.Windows.Forms;
+using DevExpress.XtraGantt.Localization;
+using DevExpress.XtraGantt.Printing;
 using Xunit;
 
 namespace DevExpress.XtraGantt.Tests {
@@ -51,6 +53,32 @@ namespace DevExpress.XtraGantt.Tests {
 				}
 			}, gantt => gantt.CustomDrawTask += (s, e) => drawn++);
 			Assert.True(drawn >= 3);
+		}
+		[Fact]
+		public void PreviewZoomsInAndOutFromTheFittedPageAndBestFitReturnsToAutoZoom() {
+			using(var form = new Form { ClientSize = new Size(900, 400) }) {
+				var gantt = new GanttControl { Dock = DockStyle.Fill, Parent = form };
+				gantt.TreeListMappings.KeyFieldName = "ID";
+				gantt.ChartMappings.TextFieldName = "Name";
+				gantt.DataSource = new BindingList<TaskItem> { new TaskItem { ID = 1, Name = "Task", StartDate = Start, FinishDate = Start.AddDays(3) } };
+				form.Show();
+				using(var preview = new GanttPrintPreviewForm(gantt)) {
+					preview.Show();
+					Application.DoEvents();
+					var control = preview.Controls.OfType<PrintPreviewControl>().Single();
+					var buttons = preview.Controls.OfType<ToolStrip>().Single().Items.OfType<ToolStripButton>().ToList();
+					Func<GanttStringId, ToolStripButton> button = id => buttons.Single(b => b.Text == GanttLocalizer.GetString(id));
+					button(GanttStringId.PrintPreviewZoomInButton).PerformClick();
+					double first = control.Zoom;
+					button(GanttStringId.PrintPreviewZoomInButton).PerformClick();
+					double second = control.Zoom;
+					button(GanttStringId.PrintPreviewZoomOutButton).PerformClick();
+					Assert.True(first > 0 && second > first && control.Zoom < second);
+					Assert.False(control.AutoZoom);
+					button(GanttStringId.PrintPreviewBestFit).PerformClick();
+					Assert.True(control.AutoZoom);
+				}
+			}
 		}
 		[Fact]
 		public void PageCountFollowsDataAndPageSettings() {

@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.Drawing.Printing;
 using System.Windows.Forms;
 using DevExpress.XtraGantt.Localization;
@@ -26,8 +27,8 @@ namespace DevExpress.XtraGantt.Printing {
 			AddButton(bar, GanttStringId.PrintPreviewPrintQuickButton, () => document.Print());
 			AddButton(bar, GanttStringId.PrintPreviewPageSetupButton, PageSetup);
 			bar.Items.Add(new ToolStripSeparator());
-			AddButton(bar, GanttStringId.PrintPreviewZoomInButton, () => preview.Zoom *= ZoomStep);
-			AddButton(bar, GanttStringId.PrintPreviewZoomOutButton, () => preview.Zoom /= ZoomStep);
+			AddButton(bar, GanttStringId.PrintPreviewZoomInButton, () => ZoomBy(ZoomStep));
+			AddButton(bar, GanttStringId.PrintPreviewZoomOutButton, () => ZoomBy(1 / ZoomStep));
 			AddButton(bar, GanttStringId.PrintPreviewBestFit, () => preview.AutoZoom = true);
 			bar.Items.Add(new ToolStripSeparator());
 			AddButton(bar, GanttStringId.PrintPreviewClosePreviewButton, Close);
@@ -40,6 +41,14 @@ namespace DevExpress.XtraGantt.Printing {
 		}
 		static void AddButton(ToolStrip bar, GanttStringId caption, Action click) {
 			bar.Items.Add(new ToolStripButton(GanttLocalizer.GetString(caption), null, (s, e) => click()));
+		}
+		void ZoomBy(double factor) {
+			preview.Zoom = (preview.AutoZoom ? FitZoom() : preview.Zoom) * factor;
+		}
+		// Mono's PrintPreviewControl reads 0 for Zoom while AutoZoom is on, so the zoom that fits the pages is worked out here.
+		double FitZoom() {
+			Rectangle page = document.DefaultPageSettings.Bounds;
+			return Math.Min((double)preview.ClientSize.Width / (page.Width * preview.Columns), (double)preview.ClientSize.Height / (page.Height * preview.Rows));
 		}
 		void Print() {
 			using(PrintDialog dialog = new PrintDialog() { Document = document, AllowSomePages = true }) {
