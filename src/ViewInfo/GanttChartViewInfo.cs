@@ -7,6 +7,7 @@ using DevExpress.XtraGantt.Chart;
 using DevExpress.XtraGantt.Chart.Interactions;
 using DevExpress.XtraGantt.Chart.Item.Dependency;
 using DevExpress.XtraGantt.Chart.Item.Task;
+using DevExpress.XtraGantt.Handler;
 using DevExpress.XtraGantt.Internal;
 using DevExpress.XtraGantt.Internal.Scheduling;
 using DevExpress.XtraGantt.Internal.ViewInfo;
@@ -341,10 +342,14 @@ namespace DevExpress.XtraGantt.ViewInfo {
 			return ht;
 		}
 		bool HitTestTasks(GanttChartHitTest ht, Point pt) {
+			GanttChartHandler handler = GanttControl.Handler.ChartHandler;
+			GanttChartHitTest hot = handler.HotInfo;
 			for(int i = TasksInfo.Count - 1; i >= 0; i--) {
 				GanttChartTaskInfo info = TasksInfo[i];
-				ht.InsideLeftPoint = info.LeftPointState != ObjectState.Empty && info.LeftDependencyPointBounds.Contains(pt);
-				ht.InsideRightPoint = info.RightPointState != ObjectState.Empty && info.RightDependencyPointBounds.Contains(pt);
+				// The point a drag rests on stays hittable: the handler empties the target's point states while the interaction draws that point.
+				bool target = handler.InteractionController.IsInInteraction && hot.ItemInfo == info && (hot.InsideLeftPoint || hot.InsideRightPoint);
+				ht.InsideLeftPoint = (target || info.LeftPointState != ObjectState.Empty) && info.LeftDependencyPointBounds.Contains(pt);
+				ht.InsideRightPoint = (target || info.RightPointState != ObjectState.Empty) && info.RightDependencyPointBounds.Contains(pt);
 				ht.InsideTaskShape = info.ShapeBounds.Contains(pt);
 				if(ht.InsideLeftPoint || ht.InsideRightPoint || ht.InsideTaskShape) {
 					ht.ItemInfo = info;

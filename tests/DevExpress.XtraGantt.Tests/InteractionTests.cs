@@ -98,8 +98,10 @@ namespace DevExpress.XtraGantt.Tests {
 			Run((gantt, chart, items, log) => {
 				gantt.TaskDependencyModificationCompleted += (s, e) => log.Add(e.ChangeType + " " + Name(e.PredecessorNode) + " " + Name(e.SuccessorNode ?? e.OriginalSuccessorNode));
 				gantt.Move(Center(chart.TasksInfo[0].ShapeBounds));
-				gantt.Drag(Center(chart.TasksInfo[0].RightDependencyPointBounds), Center(chart.TasksInfo[2].ShapeBounds), Center(chart.TasksInfo[2].LeftDependencyPointBounds));
+				Point target = Center(chart.TasksInfo[2].LeftDependencyPointBounds);
+				gantt.Drag(Center(chart.TasksInfo[0].RightDependencyPointBounds), Center(chart.TasksInfo[2].ShapeBounds), target, new Point(target.X + 1, target.Y));
 				Assert.Equal("1", items[2].Predecessors);
+				Assert.Contains(chart.DependenciesInfo, d => d.Dependency.Successor == chart.TasksInfo[2].Node);
 				Assert.True(items[2].StartDate < items[1].StartDate);
 				Point arrow = Center(chart.DependenciesInfo.First(d => d.Dependency.Successor == chart.TasksInfo[1].Node).GetArrowHitTestBounds());
 				gantt.Drag(arrow, new Point(arrow.X, chart.ContentBounds.Bottom - 5));
