@@ -344,10 +344,11 @@ namespace DevExpress.XtraGantt.ViewInfo {
 		bool HitTestTasks(GanttChartHitTest ht, Point pt) {
 			GanttChartHandler handler = GanttControl.Handler.ChartHandler;
 			GanttChartHitTest hot = handler.HotInfo;
+			// The point a drag rests on stays hittable: the handler empties the target's point states while the interaction draws that point.
+			GanttChartItemInfo dragTarget = handler.InteractionController.IsInInteraction && (hot.InsideLeftPoint || hot.InsideRightPoint) ? hot.ItemInfo : null;
 			for(int i = TasksInfo.Count - 1; i >= 0; i--) {
 				GanttChartTaskInfo info = TasksInfo[i];
-				// The point a drag rests on stays hittable: the handler empties the target's point states while the interaction draws that point.
-				bool target = handler.InteractionController.IsInInteraction && hot.ItemInfo == info && (hot.InsideLeftPoint || hot.InsideRightPoint);
+				bool target = info == dragTarget;
 				ht.InsideLeftPoint = (target || info.LeftPointState != ObjectState.Empty) && info.LeftDependencyPointBounds.Contains(pt);
 				ht.InsideRightPoint = (target || info.RightPointState != ObjectState.Empty) && info.RightDependencyPointBounds.Contains(pt);
 				ht.InsideTaskShape = info.ShapeBounds.Contains(pt);
