@@ -348,11 +348,12 @@ namespace DevExpress.XtraGantt.ViewInfo {
 			GanttChartItemInfo dragTarget = handler.InteractionController.IsInInteraction && (hot.InsideLeftPoint || hot.InsideRightPoint) ? hot.ItemInfo : null;
 			for(int i = TasksInfo.Count - 1; i >= 0; i--) {
 				GanttChartTaskInfo info = TasksInfo[i];
-				bool target = info == dragTarget;
-				ht.InsideLeftPoint = (target || info.LeftPointState != ObjectState.Empty) && info.LeftDependencyPointBounds.Contains(pt);
-				ht.InsideRightPoint = (target || info.RightPointState != ObjectState.Empty) && info.RightDependencyPointBounds.Contains(pt);
+				bool shown = info == dragTarget || info.LeftPointState != ObjectState.Empty;
+				ht.InsideLeftPoint = shown && info.LeftDependencyPointBounds.Contains(pt);
+				ht.InsideRightPoint = shown && info.RightDependencyPointBounds.Contains(pt);
 				ht.InsideTaskShape = info.ShapeBounds.Contains(pt);
-				if(ht.InsideLeftPoint || ht.InsideRightPoint || ht.InsideTaskShape) {
+				// While the points are shown, the strip from one point to the other belongs to the task ahead of the links that cross it.
+				if(ht.InsideLeftPoint || ht.InsideRightPoint || ht.InsideTaskShape || shown && RectangleF.Union(info.LeftDependencyPointBounds, info.RightDependencyPointBounds).Contains(pt)) {
 					ht.ItemInfo = info;
 					return true;
 				}

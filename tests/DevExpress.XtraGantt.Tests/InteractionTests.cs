@@ -30,7 +30,7 @@ namespace DevExpress.XtraGantt.Tests {
 			var items = new BindingList<TaskItem> {
 				new TaskItem { ID = 1, Name = "Plan", StartDate = Start, FinishDate = Start.AddDays(4), Progress = 50 },
 				new TaskItem { ID = 2, Name = "Build", StartDate = Start.AddDays(7), FinishDate = Start.AddDays(11), Predecessors = "1" },
-				new TaskItem { ID = 3, Name = "Ship", StartDate = Start.AddDays(14), FinishDate = Start.AddDays(16) }
+				new TaskItem { ID = 3, Name = "Ship", StartDate = Start.AddDays(14), FinishDate = Start.AddDays(16), Predecessors = "2" }
 			};
 			for(int i = 4; i <= count; i++)
 				items.Add(new TaskItem { ID = i, StartDate = Start, FinishDate = Start.AddDays(1) });
@@ -49,6 +49,11 @@ namespace DevExpress.XtraGantt.Tests {
 		}
 		static Point Center(RectangleF r) { return Point.Round(new PointF(r.X + r.Width / 2, r.Y + r.Height / 2)); }
 		static Point At(GanttChartViewInfo chart, double days, Point p) { return new Point((int)chart.GetPositionByDate(Start.AddDays(days)), p.Y); }
+		// A hand's path: moves of at most 2 px from one point to another.
+		static Point[] Steps(Point from, Point to) {
+			int n = Math.Max(Math.Abs(to.X - from.X), Math.Abs(to.Y - from.Y)) / 2 + 1;
+			return Enumerable.Range(1, n).Select(i => new Point(from.X + (to.X - from.X) * i / n, from.Y + (to.Y - from.Y) * i / n)).ToArray();
+		}
 		static string Name(GanttControlNode node) { return node?.GetValue("Name") as string; }
 		[Fact]
 		public void DraggingABarMovesTheTaskAndItsSuccessorAndEscapeCancels() {
@@ -97,12 +102,16 @@ namespace DevExpress.XtraGantt.Tests {
 		public void DraggingFromADependencyPointCreatesAndDraggingAnArrowAwayRemoves() {
 			Run((gantt, chart, items, log) => {
 				gantt.TaskDependencyModificationCompleted += (s, e) => log.Add(e.ChangeType + " " + Name(e.PredecessorNode) + " " + Name(e.SuccessorNode ?? e.OriginalSuccessorNode));
-				gantt.Move(Center(chart.TasksInfo[0].ShapeBounds));
-				Point target = Center(chart.TasksInfo[2].LeftDependencyPointBounds);
-				gantt.Drag(Center(chart.TasksInfo[0].RightDependencyPointBounds), Center(chart.TasksInfo[2].ShapeBounds), target, new Point(target.X + 1, target.Y));
-				Assert.Equal("1", items[2].Predecessors);
-				Assert.Contains(chart.DependenciesInfo, d => d.Dependency.Successor == chart.TasksInfo[2].Node);
-				Assert.True(items[2].StartDate < items[1].StartDate);
+				// From Plan's bar across the Plan→Build line onto Plan's finish point, then from Ship's bar across the Build→Ship arrow onto Ship's start point.
+				Point source = Center(chart.TasksInfo[0].RightDependencyPointBounds), bar = Center(chart.TasksInfo[2].ShapeBounds);
+				foreach(Point p in Steps(Center(chart.TasksInfo[0].ShapeBounds), source))
+					gantt.Move(p);
+				gantt.Down(source);
+				foreach(Point p in Steps(source, bar).Concat(Steps(bar, Center(chart.TasksInfo[2].LeftDependencyPointBounds))))
+					gantt.Move(p, MouseButtons.Left);
+				gantt.Up(Center(chart.TasksInfo[2].LeftDependencyPointBounds));
+				Assert.Equal(new[] { "1", "2" }, items[2].Predecessors.Split(',', ';', ' ').Where(id => id.Length > 0).OrderBy(id => id));
+				Assert.Equal(2, chart.DependenciesInfo.Count(d => d.Dependency.Successor == chart.TasksInfo[2].Node));
 				Point arrow = Center(chart.DependenciesInfo.First(d => d.Dependency.Successor == chart.TasksInfo[1].Node).GetArrowHitTestBounds());
 				gantt.Drag(arrow, new Point(arrow.X, chart.ContentBounds.Bottom - 5));
 				Assert.True(string.IsNullOrEmpty(items[1].Predecessors));
