@@ -55,29 +55,43 @@ namespace DevExpress.XtraGantt.Tests {
 			Assert.True(drawn >= 3);
 		}
 		[Fact]
-		public void PreviewZoomsInAndOutFromTheFittedPageAndBestFitReturnsToAutoZoom() {
-			using(var form = new Form { ClientSize = new Size(900, 400) }) {
+		public void PreviewOpensOnTheScreenZoomsInAndOutFromTheFittedPageAndBestFitReturnsToAutoZoom() {
+			using(var form = new Form { ClientSize = new Size(900, 400), StartPosition = FormStartPosition.Manual, Location = Screen.PrimaryScreen.WorkingArea.Location }) {
 				var gantt = new GanttControl { Dock = DockStyle.Fill, Parent = form };
 				gantt.TreeListMappings.KeyFieldName = "ID";
 				gantt.ChartMappings.TextFieldName = "Name";
 				gantt.DataSource = new BindingList<TaskItem> { new TaskItem { ID = 1, Name = "Task", StartDate = Start, FinishDate = Start.AddDays(3) } };
 				form.Show();
-				using(var preview = new GanttPrintPreviewForm(gantt)) {
-					preview.Show();
-					Application.DoEvents();
+				Exception error = null;
+				EventHandler idle = null;
+				idle = (s, e) => {
+					var preview = Application.OpenForms.OfType<GanttPrintPreviewForm>().FirstOrDefault(f => f.Visible);
+					if(preview == null)
+						return;
+					Application.Idle -= idle;
 					var control = preview.Controls.OfType<PrintPreviewControl>().Single();
 					var buttons = preview.Controls.OfType<ToolStrip>().Single().Items.OfType<ToolStripButton>().ToList();
 					Func<GanttStringId, ToolStripButton> button = id => buttons.Single(b => b.Text == GanttLocalizer.GetString(id));
-					button(GanttStringId.PrintPreviewZoomInButton).PerformClick();
-					double first = control.Zoom;
-					button(GanttStringId.PrintPreviewZoomInButton).PerformClick();
-					double second = control.Zoom;
-					button(GanttStringId.PrintPreviewZoomOutButton).PerformClick();
-					Assert.True(first > 0 && second > first && control.Zoom < second);
-					Assert.False(control.AutoZoom);
-					button(GanttStringId.PrintPreviewBestFit).PerformClick();
-					Assert.True(control.AutoZoom);
-				}
+					try {
+						Assert.True(Screen.FromControl(form).WorkingArea.Contains(preview.Bounds), preview.Bounds.ToString());
+						button(GanttStringId.PrintPreviewZoomInButton).PerformClick();
+						double first = control.Zoom;
+						button(GanttStringId.PrintPreviewZoomInButton).PerformClick();
+						double second = control.Zoom;
+						button(GanttStringId.PrintPreviewZoomOutButton).PerformClick();
+						Assert.True(first > 0 && second > first && control.Zoom < second);
+						Assert.False(control.AutoZoom);
+						button(GanttStringId.PrintPreviewBestFit).PerformClick();
+						Assert.True(control.AutoZoom);
+					}
+					catch(Exception ex) {
+						error = ex;
+					}
+					button(GanttStringId.PrintPreviewClosePreviewButton).PerformClick();
+				};
+				Application.Idle += idle;
+				gantt.ShowPrintPreview();
+				Assert.Null(error);
 			}
 		}
 		[Fact]

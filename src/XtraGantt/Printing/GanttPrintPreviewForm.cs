@@ -39,6 +39,15 @@ namespace DevExpress.XtraGantt.Printing {
 			Height = 750;
 			StartPosition = FormStartPosition.CenterParent;
 		}
+		// Mono centres the preview on its owner after OnLoad, without keeping it on the screen: it is centred and kept within the screen here.
+		protected override void OnLoad(EventArgs e) {
+			base.OnLoad(e);
+			CenterToParent();
+			StartPosition = FormStartPosition.Manual;
+			Rectangle area = Screen.FromControl(Owner ?? this).WorkingArea;
+			Size = new Size(Math.Min(Width, area.Width), Math.Min(Height, area.Height));
+			Location = new Point(Math.Max(area.Left, Math.Min(Left, area.Right - Width)), Math.Max(area.Top, Math.Min(Top, area.Bottom - Height)));
+		}
 		static void AddButton(ToolStrip bar, GanttStringId caption, Action click) {
 			bar.Items.Add(new ToolStripButton(GanttLocalizer.GetString(caption), null, (s, e) => click()));
 		}
