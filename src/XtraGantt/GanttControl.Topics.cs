@@ -232,6 +232,7 @@ namespace DevExpress.XtraGantt {
 			CancelLockListChanged();
 		}
 		protected virtual void LoadTasks() {
+			DateTime scheduleDate = shouldScheduleFromStartDate == 1 ? MinChartDateTime : MaxChartDateTime;
 			MinChartDateTime = DateTime.MaxValue;
 			MaxChartDateTime = DateTime.MinValue;
 			if(Data.GetDataColumnInfo(TreeListMappings.KeyFieldName) == null)
@@ -240,9 +241,10 @@ namespace DevExpress.XtraGantt {
 				LoadTasksCore();
 			TasksAreLoaded = true;
 			if(shouldScheduleFromStartDate == 1)
-				ScheduleFromStartDate(MinChartDateTime);
+				ScheduleFromStartDate(scheduleDate);
 			if(shouldScheduleFromStartDate == 2)
-				ScheduleFromStartDate(MaxChartDateTime);
+				ScheduleToFinishDate(scheduleDate);
+			shouldScheduleFromStartDate = 0;
 		}
 		void SimpleLoadTasksCore() {
 			IsSimpleMode = true;
@@ -570,11 +572,11 @@ namespace DevExpress.XtraGantt {
 				SchedulingStrategy.CalcTaskType(Tasks[node.ParentNode.Id]);
 			if(oldParent != null)
 				SchedulingStrategy.CalcTaskType(Tasks[oldParent.Id]);
-			for(int i = 0; i < node.Successors.Count; i++) {
+			for(int i = node.Successors.Count - 1; i >= 0; i--) {
 				GanttControlNode successor = node.Successors[i].Successor;
 				InteractiveRemovePredecessor(successor, node);
 			}
-			for(int i = 0; i < node.Predecessors.Count; i++)
+			for(int i = node.Predecessors.Count - 1; i >= 0; i--)
 				InteractiveRemovePredecessor(node, node.Predecessors[i].Predecessor);
 		}
 		void OnSetStartDate(GanttControlNode node, DateTime? oldValue, DateTime? newValue) {
@@ -659,8 +661,8 @@ namespace DevExpress.XtraGantt {
 							dependencies.Remove(dependency);
 						}
 					}
-					Tasks.RemoveAt(id);
 				}
+				Tasks.RemoveAt(id);
 			}
 		}
 		bool ServiceColumnValueChanged(int id, PropertyDescriptor descriptor) {
@@ -982,12 +984,7 @@ namespace DevExpress.XtraGantt {
 					string value = (string)predecessors;
 					char separator = TryToFindSeparator(value);
 					string key = predecessorKey.ToString();
-					if(value.Contains(key + separator))
-						value = value.Replace(key + separator, string.Empty);
-					else if(value.Contains(separator + key))
-						value = value.Replace(separator + key, string.Empty);
-					else
-						value = value.Replace(key, string.Empty);
+					value = string.Join(separator.ToString(), value.Split(Separators, StringSplitOptions.RemoveEmptyEntries).Where(part => part != key));
 					SetRowCellValue(node, ChartMappings.PredecessorsFieldName, value);
 				}
 				return;
@@ -1251,7 +1248,7 @@ namespace DevExpress.XtraGantt {
 				DateTime? startDate = FindTaskStartDate(childTask);
 				changed |= childTask.ScheduledStartDate != startDate;
 				if(changed) {
-					UpdateTaskStartDate(childTask, task.ScheduledStartDate);
+					UpdateTaskStartDate(childTask, startDate);
 					_UpdateChildrenStart(childTask, visitSuccessors);
 					if(visitSuccessors) {
 						for(int j = 0; j < child.Successors.Count; j++) {
@@ -1328,13 +1325,13 @@ namespace DevExpress.XtraGantt {
 					totalDuration += duration;
 					totalComplete += (long)((double)duration * (double)childTask.Progress);
 				}
-				value = (float)((double)totalComplete / (double)totalDuration);
+				value = totalDuration == 0L ? 0f : (float)((double)totalComplete / (double)totalDuration);
 				SetProgress(Tasks[parent.Id], value);
 			}
 			for(GanttControlNode parent = node.ParentNode; parent != null; parent = parent.ParentNode) {
 				totalDuration = totalComplete = 0L;
 				CalcTotalDurationAndComplete(parent, ref totalDuration, ref totalComplete);
-				value = (float)((double)totalComplete / (double)totalDuration);
+				value = totalDuration == 0L ? 0f : (float)((double)totalComplete / (double)totalDuration);
 				SetProgress(Tasks[parent.Id], value);
 			}
 		}

@@ -5,6 +5,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraGantt.Base.Scheduling;
+using DevExpress.XtraGantt.Internal.Scheduling;
 using DevExpress.XtraGantt.Options;
 using DevExpress.XtraGantt.Scheduling;
 using Xunit;
@@ -20,6 +21,7 @@ namespace DevExpress.XtraGantt.Tests {
 			public TimeSpan Duration { get; set; }
 			public double Progress { get; set; }
 			public object Predecessors { get; set; }
+			public string Keys { get; set; }
 		}
 		public class Link {
 			public int PredecessorID { get; set; }
@@ -70,6 +72,18 @@ namespace DevExpress.XtraGantt.Tests {
 			gantt.ChartMappings.FinishDateFieldName = "Finish";
 			gantt.ChartMappings.DurationFieldName = "";
 			Assert.Equal(TimeSpan.FromHours(14), gantt.Tasks[2].ScheduledDuration);
+			var fromFinish = new BindingList<Item> { T(1, 0, 0, 8, 8) };
+			fromFinish[0].Finish = D(5, 12);
+			gantt = Bind(fromFinish, g => { g.ChartMappings.StartDateFieldName = ""; g.ChartMappings.FinishDateFieldName = "Finish"; });
+			Assert.Equal(TaskValidationResult.FinishInNonWorkTime, gantt.Tasks[0].ValidationResult);
+			fromFinish[0].Finish = D(4, 17);
+			gantt.ChartMappings.DurationFieldName = "";
+			gantt.ChartMappings.DurationFieldName = "Duration";
+			Assert.Equal(TaskValidationResult.Valid, gantt.Tasks[0].ValidationResult);
+			var unkeyed = new BindingList<Item> { T(1, 0, 0, 8, 8), T(2, 0, 1, 8, 8), T(3, 0, 2, 8, 8) };
+			gantt = Bind(unkeyed, g => g.TreeListMappings.KeyFieldName = "Key");
+			unkeyed.RemoveAt(0);
+			Assert.Equal(new[] { "Task 2", "Task 3" }, gantt.Tasks.Select(t => t.Text));
 		}
 
 		[Fact]
@@ -84,6 +98,21 @@ namespace DevExpress.XtraGantt.Tests {
 			Assert.Empty(predecessors(4));
 			Assert.True(gantt.CheckDependencyMakesLoop(gantt.Tasks[3].Node, gantt.Tasks[0].Node));
 			Assert.False(gantt.CheckDependencyMakesLoop(gantt.Tasks[0].Node, gantt.Tasks[4].Node));
+			var links = new DependencyCollection();
+			GanttControlDependency a = gantt.Dependencies[0], b = gantt.Dependencies[1], c = gantt.Dependencies[2];
+			links.Add(a);
+			links.Add(b);
+			links.Remove(a);
+			links.Add(c);
+			links.Remove(b);
+			links.Add(a);
+			Assert.Equal(new[] { c, a }, links);
+			var keyed = new BindingList<Item> { T(1, 0, 0, 8, 8), T(11, 0, 0, 8, 8), T(2, 0, 0, 8, 8), T(6, 0, 0, 8, 8) };
+			keyed[3].Keys = "11;1;2";
+			gantt = Bind(keyed, g => g.ChartMappings.PredecessorsFieldName = "Keys");
+			gantt.InteractiveRemovePredecessor(gantt.Tasks[3].Node, gantt.Tasks[0].Node);
+			Assert.Equal("11;2", keyed[3].Keys);
+			Assert.Equal(new[] { 1, 2 }, predecessors(3));
 		}
 
 		[Fact]
@@ -95,6 +124,10 @@ namespace DevExpress.XtraGantt.Tests {
 			Assert.Equal(5, gantt.Tasks[0].Node.Successors.Count);
 			gantt.ScheduleFromStartDate(D(0, 8));
 			Assert.Equal(new[] { D(0, 8), D(1, 8), D(0, 10), D(0, 13), D(0, 8), D(0, 13) }, items.Select(i => i.Start));
+			links.Insert(0, L(2, 3, DependencyType.FinishToStart, 0));
+			links.RemoveAt(1);
+			Assert.Empty(gantt.Tasks[1].Node.Predecessors);
+			Assert.Equal(new[] { 0, 1 }, gantt.Tasks[2].Node.Predecessors.Select(d => d.Predecessor.Id));
 		}
 
 		[Fact]
@@ -126,6 +159,11 @@ namespace DevExpress.XtraGantt.Tests {
 			Assert.Equal(new[] { D(3, 8), D(4, 8) }, items.Skip(2).Select(i => i.Start));
 			gantt.InteractiveSetStart(gantt.Tasks[0].Node, D(7, 8));
 			Assert.Equal(new[] { D(7, 8), D(7, 8), D(9, 8), D(10, 8) }, items.Select(i => i.Start));
+			// A summary that follows its predecessor takes along the child without one, but a child bound to its own predecessor stays after it.
+			var summary = new BindingList<Item> { T(1, 0, 0, 8, 8), T(2, 0, 1, 8, 16, "1"), T(3, 2, 1, 8, 8), T(4, 2, 3, 8, 8, "5"), T(5, 0, 0, 8, 24) };
+			gantt = Bind(summary);
+			gantt.SetRowCellValue(gantt.Tasks[0].Node, "Duration", TimeSpan.FromHours(16));
+			Assert.Equal(new[] { D(2, 8), D(2, 8), D(3, 8) }, summary.Skip(1).Take(3).Select(i => i.Start));
 		}
 
 		[Fact]
@@ -138,6 +176,9 @@ namespace DevExpress.XtraGantt.Tests {
 			Assert.Equal(new[] { D(3, 8), D(4, 8) }, items.Select(i => i.Start));
 			gantt.ScheduleToFinishDate(D(1, 12));
 			Assert.Equal(new[] { D(-3, 13), D(0, 13) }, items.Select(i => i.Start));
+			var later = new BindingList<Item> { T(1, 0, 2, 8, 8), T(2, 0, 2, 8, 8, "1") };
+			Bind(later, g => g.ScheduleToFinishDate(D(4, 17)));
+			Assert.Equal(new[] { D(3, 8), D(4, 8) }, later.Select(i => i.Start));
 		}
 
 		[Fact]

@@ -169,6 +169,7 @@ namespace DevExpress.XtraGantt.Internal.Scheduling {
             int index = _size;
             if(_sizeEmptyIndexes > 0) {
                 index = emptyIndexes[--_sizeEmptyIndexes];
+                emptyIndexes.RemoveAt(_sizeEmptyIndexes);
             } else {
                 if(_size == _items.Length) EnsureCapacity(_size + 1);
                 _size++;

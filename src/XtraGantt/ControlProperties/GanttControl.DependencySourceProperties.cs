@@ -124,7 +124,10 @@ namespace DevExpress.XtraGantt {
 			if(e.ListChangedType == ListChangedType.ItemAdded) {
 				var newItem = DependencyDataController.ListSource[e.NewIndex];
 				AddPredecessors(GetSuccessor(newItem), GetPredecessor(newItem), GetDependencyType(newItem), GetLag(newItem));
-				UpdateDependencyVisibleIndex(Dependencies[Dependencies.Count - 1]);
+				var added = Dependencies[Dependencies.Count - 1];
+				Dependencies.RemoveAt(Dependencies.Count - 1);
+				Dependencies.Insert(e.NewIndex, added);
+				UpdateDependencyVisibleIndex(added);
 			}
 			var dependency = Dependencies[e.NewIndex];
 			if(e.ListChangedType == ListChangedType.ItemDeleted) {

@@ -62,7 +62,7 @@ namespace DevExpress.XtraGantt.Scheduling {
 			task.ScheduledStartDate = GanttControl.CalcStartDate(task.ScheduledFinishDate, task.ScheduledDuration);
 			task.IsReady = task.ScheduledStartDate.HasValue;
 			if(task.IsReady) {
-				task.ValidationResult = (task.ScheduledFinishDate.HasValue && ScheduleCalculator.CheckNonWorkTime(task.ScheduledFinishDate.Value) ? TaskValidationResult.FinishInNonWorkTime : TaskValidationResult.Valid) | task.ValidationResult;
+				task.ValidationResult = (task.ScheduledFinishDate.HasValue && ScheduleCalculator.CheckNonWorkTime(task.ScheduledFinishDate.Value) ? TaskValidationResult.FinishInNonWorkTime : TaskValidationResult.Valid);
 			}
 			CalcTaskType(task);
 		}
