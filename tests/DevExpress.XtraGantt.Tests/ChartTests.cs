@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
+using DevExpress.Utils;
 using DevExpress.XtraGantt.ViewInfo;
 using Xunit;
 
@@ -59,6 +60,9 @@ namespace DevExpress.XtraGantt.Tests {
 				gantt.CustomDrawTask += (s, e) => drawn.Add(e.Node);
 				gantt.Refresh();
 				Assert.Equal(infos.Select(info => info.Node), drawn);
+				gantt.Appearance.Task.ProgressColor = Color.Red;
+				gantt.Appearance.Task.BaselineColor = Color.Blue;
+				Assert.True(gantt.Appearance.Task.IsEqual((AppearanceObject)gantt.Appearance.Task.Clone()));
 			}
 		}
 		[Fact]

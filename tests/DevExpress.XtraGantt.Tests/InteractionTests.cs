@@ -113,6 +113,12 @@ namespace DevExpress.XtraGantt.Tests {
 				Assert.Equal(new[] { "1", "2" }, items[2].Predecessors.Split(',', ';', ' ').Where(id => id.Length > 0).OrderBy(id => id));
 				Assert.Equal(2, chart.DependenciesInfo.Count(d => d.Dependency.Successor == chart.TasksInfo[2].Node));
 				Point arrow = Center(chart.DependenciesInfo.First(d => d.Dependency.Successor == chart.TasksInfo[1].Node).GetArrowHitTestBounds());
+				// A handler that refuses the first edit as it starts leaves the link as it was.
+				bool refuse = true;
+				gantt.TaskDependencyModification += (s, e) => e.Cancel = refuse && e.ChangeType == ChangeType.Modify;
+				gantt.Drag(arrow, new Point(arrow.X, chart.ContentBounds.Bottom - 5));
+				Assert.Equal("1", items[1].Predecessors);
+				refuse = false;
 				gantt.Drag(arrow, new Point(arrow.X, chart.ContentBounds.Bottom - 5));
 				Assert.True(string.IsNullOrEmpty(items[1].Predecessors));
 				Assert.Equal(new[] { "Create Plan Ship", "Remove Plan Build" }, log);

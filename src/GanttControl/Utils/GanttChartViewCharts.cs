@@ -107,6 +107,7 @@ namespace DevExpress.XtraGantt.Utils {
 			set {
 				if(progressColor == value) return;
 				progressColor = value;
+				OnPaintChanged();
 			}
 		}
 		void ResetBaselineColor() { BaselineColor = Color.Empty; }
@@ -129,7 +130,13 @@ namespace DevExpress.XtraGantt.Utils {
 			set {
 				if(baselineColor == value) return;
 				baselineColor = value;
+				OnPaintChanged();
 			}
+		}
+		public override object Clone() {
+			GanttChartTaskAppearance res = new GanttChartTaskAppearance();
+			res.Assign(this);
+			return res;
 		}
 		#region Compare
 		public override void Assign(AppearanceObject obj) {

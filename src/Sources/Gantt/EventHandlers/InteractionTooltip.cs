@@ -133,7 +133,7 @@ namespace DevExpress.XtraGantt.Chart.Interactions {
 			return 0;
 		}
 		private void Calc(GraphicsCache cache, string cap1, string cap2, string val1, string val2) {
-			SetHeader(header);
+			SetHeader(null);
 			SetCaption1(cap1);
 			SetCaption2(cap2);
 			SetValue1(val1);
@@ -178,6 +178,7 @@ namespace DevExpress.XtraGantt.Chart.Interactions {
 			SetHeader(header);
 			SetCaption1(caption);
 			SetValue1(value);
+			caption2 = value2 = null;
 			Size elementSize = ObjectPainter.CalcObjectMinBounds(cache, SkinElementPainter.Default, tooltip).Size;
 			SkinPaddingEdges contentMargins = tooltip.Element.ContentMargins;
 			int vOffset = vi.GanttControl.ScaleDPI.ScaleVertical(11);
@@ -210,6 +211,7 @@ namespace DevExpress.XtraGantt.Chart.Interactions {
 			SetHeader(header);
 			SetCaption1(caption);
 			SetValue1(value.ToString());
+			caption2 = value2 = null;
 			Size elementSize = ObjectPainter.CalcObjectMinBounds(cache, SkinElementPainter.Default, tooltip).Size;
 			SkinPaddingEdges contentMargins = tooltip.Element.ContentMargins;
 			int vOffset = vi.GanttControl.ScaleDPI.ScaleVertical(11);
@@ -382,10 +384,17 @@ namespace DevExpress.XtraGantt.Chart.Interactions {
 		void Dispose() {
 			if(appearanceHeader != null)
 				appearanceHeader.Dispose();
-			if(appearanceValue != null)
+			if(appearanceValue != null) {
+				appearanceValue.Font.Dispose();
 				appearanceValue.Dispose();
+			}
+			if(appearanceCaption != null) {
+				appearanceCaption.Font.Dispose();
+				appearanceCaption.Dispose();
+			}
 			appearanceValue = null;
 			appearanceHeader = null;
+			appearanceCaption = null;
 		}
 		protected object AnimationId {
 			get {

@@ -90,7 +90,7 @@ namespace DevExpress.XtraGantt.Chart.Interactions {
 		public virtual void End() {
 			EndInteraction = true;
 			InProcess = false;
-			Tooltip.Hide();
+			Tooltip?.Hide();
 			if(cycles != null) {
 				cycles.ForEach(x => { x.Value.Clear(); });
 				cycles.Clear();
@@ -441,7 +441,7 @@ namespace DevExpress.XtraGantt.Chart.Interactions {
 			base.End();
 			ResetDependencyState();
 			if(PredecessorNode != null && SuccessorNode != null) {
-				TaskDependencyModificationEventArgs e = new TaskDependencyModificationEventArgs(PredecessorNode, SuccessorNode, DependencyInfo.Dependency.Predecessor, DetermineDependencyType(), GetChangeType());
+				TaskDependencyModificationEventArgs e = new TaskDependencyModificationEventArgs(PredecessorNode, SuccessorNode, DependencyInfo.Dependency.Successor, DetermineDependencyType(), GetChangeType());
 				vi.GanttControl.RaiseTaskDependencyModificationCanceled(e);
 			}
 			Clear();

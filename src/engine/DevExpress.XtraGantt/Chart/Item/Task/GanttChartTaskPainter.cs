@@ -17,9 +17,9 @@ namespace DevExpress.XtraGantt.Chart.Item.Task {
 			DrawText(cache, vi, taskInfo);
 		}
 		protected internal virtual void DrawText(GraphicsCache cache, GanttChartViewInfo vi, GanttChartTaskInfo taskInfo, bool original = true) {
-			DrawRightText(cache, vi, taskInfo);
-			DrawLeftText(cache, vi, taskInfo);
-			DrawInsideText(cache, vi, taskInfo);
+			DrawRightText(cache, vi, taskInfo, original);
+			DrawLeftText(cache, vi, taskInfo, original);
+			DrawInsideText(cache, vi, taskInfo, original);
 		}
 		protected internal virtual void DrawBaseline(GraphicsCache cache, GanttChartViewInfo vi, GanttChartTaskInfo taskInfo, bool original = true) {
 			DrawBaselineCore(cache, vi, taskInfo, taskInfo.BaselineBounds, original);
@@ -65,10 +65,10 @@ namespace DevExpress.XtraGantt.Chart.Item.Task {
 			elemInfo.ColorMatrix = cm;
 			ObjectPainter.DrawObject(cache, SkinElementPainter.Default, elemInfo);
 		}
-		internal void DrawLeftText(GraphicsCache cache, GanttChartViewInfo vi, GanttChartTaskInfo taskInfo) {
+		internal void DrawLeftText(GraphicsCache cache, GanttChartViewInfo vi, GanttChartTaskInfo taskInfo, bool original = true) {
 			if(string.IsNullOrEmpty(taskInfo.LeftText))
 				return;
-			DrawTextContainerCore(cache, taskInfo.LeftText, taskInfo.LeftTextContainerBounds, vi, taskInfo);
+			DrawTextContainerCore(cache, taskInfo.LeftText, taskInfo.LeftTextContainerBounds, vi, taskInfo, original);
 		}
 		internal void DrawLeftText(GraphicsCache cache, RectangleF bounds, GanttChartViewInfo vi, GanttChartTaskInfo taskInfo) {
 			if(string.IsNullOrEmpty(taskInfo.LeftText))
