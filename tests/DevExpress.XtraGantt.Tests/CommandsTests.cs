@@ -32,6 +32,9 @@ namespace DevExpress.XtraGantt.Tests {
 				var ribbon = GanttUtils.CreateRibbon();
 				form.Controls.Add(ribbon);
 				GanttUtils.SetupRibbon(ribbon);
+				var loose = GanttUtils.CreateRibbon();
+				GanttUtils.SetupRibbon(loose);
+				Assert.Null(loose.StatusBar);
 				form.Show();
 				Assert.Same(ribbon, GanttUtils.FindRibbon(gantt));
 				new GanttRunTimeBarsGenerator(gantt, null).AddNewBars();

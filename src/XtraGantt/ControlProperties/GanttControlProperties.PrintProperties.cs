@@ -77,13 +77,13 @@ namespace DevExpress.XtraGantt {
 			PrintQuick();
 		}
 		internal void ShowPrintDialog() {
-			PrintDialog printDialog = new PrintDialog();
+			using(PrintDialog printDialog = new PrintDialog())
 			using(GanttPrintDocument doc = new GanttPrintDocument(this)) {
 				PrintDocument(printDialog, doc);
 			}
 		}
 		internal void ShowPrintDialog(SizeF pageSize, MarginsF margins) {
-			PrintDialog printDialog = new PrintDialog();
+			using(PrintDialog printDialog = new PrintDialog())
 			using(GanttPrintDocument doc = new GanttPrintDocument(this, pageSize, margins)) {
 				PrintDocument(printDialog, doc);
 			}

@@ -8,6 +8,6 @@ namespace DevExpress.XtraGantt {
 			this.NewValue = newValue;
 		}
 		public int OldValue { get; private set; }
-		public object NewValue { get; private set; }
+		public int NewValue { get; private set; }
 	}
 }

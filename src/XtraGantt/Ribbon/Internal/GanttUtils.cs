@@ -80,7 +80,7 @@ namespace DevExpress.XtraGantt.Ribbon.Internal {
                 controlContainer.Controls.Add(statusBar);
                 return true;
             }
-            IDesignerHost host = ribbonSite.GetService(typeof(IDesignerHost)) as IDesignerHost;
+            IDesignerHost host = ribbonSite?.GetService(typeof(IDesignerHost)) as IDesignerHost;
             if (host != null) {
                 System.Windows.Forms.Form form = host.RootComponent as System.Windows.Forms.Form;
                 if (form != null) {

@@ -118,6 +118,7 @@ namespace DevExpress.XtraGantt {
 		internal Bitmap GetPageBitmap(Graphics g, Rectangle srcRect) {
 			Bitmap bm = new Bitmap(srcRect.Width, srcRect.Height);
 			PrepareAndDraw(g, srcRect, (width, height) => {
+				bm.Dispose();
 				bm = DrawToBitmap(srcRect, width, height);
 			});
 			return bm;
