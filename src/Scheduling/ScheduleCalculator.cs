@@ -8,7 +8,7 @@ namespace DevExpress.XtraGantt.Scheduling {
 	public class ScheduleCalculator {
 		private WorkWeekRule workWeekRuleCore;
 		private ExceptionRuleCollection exceptionsCore;
-		private Dictionary<long, ScheduleDayInfo> exceptionsCache = new Dictionary<long, ScheduleDayInfo>(20000);
+		private Dictionary<long, ScheduleDayInfo> dayInfoCache = new Dictionary<long, ScheduleDayInfo>(20000);
 		public ScheduleCalculator(WorkWeekRule workWeekRule, ExceptionRuleCollection exceptions) {
 			this.workWeekRuleCore = workWeekRule;
 			this.exceptionsCore = exceptions;
@@ -55,12 +55,12 @@ namespace DevExpress.XtraGantt.Scheduling {
 		}
 		private ScheduleDayInfo GetOrCreateDayInfo(long day) {
 			ScheduleDayInfo dayInfo;
-			if (exceptionsCache.TryGetValue(day, out dayInfo)) {
+			if (dayInfoCache.TryGetValue(day, out dayInfo)) {
 				return dayInfo;
 			}
 			else {
 				dayInfo = CreateDayInfoCore(day);
-				exceptionsCache.Add(day, dayInfo);
+				dayInfoCache.Add(day, dayInfo);
 				return dayInfo;
 			}
 		}
