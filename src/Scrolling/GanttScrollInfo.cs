@@ -34,11 +34,10 @@ namespace DevExpress.XtraGantt.Scrolling
             {
                 return Rectangle.Empty;
             }
-            var htxOwner = Owner;
-            var htxRect = htxOwner.ViewInfo.GanttViewRects.Client;
-            htxRect.Height = HScrollHeight;
-            htxRect.Y = client.Bottom - htxRect.Height;
-            return htxRect;
+            var bounds = Owner.ViewInfo.GanttViewRects.Client;
+            bounds.Height = HScrollHeight;
+            bounds.Y = client.Bottom - bounds.Height;
+            return bounds;
         }
 
         protected override Rectangle GetVScrollBounds(Rectangle client)
@@ -144,16 +143,15 @@ namespace DevExpress.XtraGantt.Scrolling
             {
                 return Rectangle.Empty;
             }
-            var htxOwner = Owner;
-            var htxRect = htxOwner.ViewInfo.GanttViewRects.ChartRect;
-            htxRect.Height = HScrollHeight;
+            var bounds = Owner.ViewInfo.GanttViewRects.ChartRect;
+            bounds.Height = HScrollHeight;
 
             if(RightToLeft)
-                htxRect.X += VScrollVisible && FooterHeight == 0 ? VScrollWidth : 0;
+                bounds.X += VScrollVisible && FooterHeight == 0 ? VScrollWidth : 0;
 
-            htxRect.Width -= VScrollVisible && FooterHeight == 0 ? VScrollWidth : 0;
-            htxRect.Y = client.Bottom - htxRect.Height;
-            return htxRect;
+            bounds.Width -= VScrollVisible && FooterHeight == 0 ? VScrollWidth : 0;
+            bounds.Y = client.Bottom - bounds.Height;
+            return bounds;
         }
         protected override void CalcHScrollBar(Rectangle client)
         {
