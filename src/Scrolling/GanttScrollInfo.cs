@@ -42,11 +42,11 @@ namespace DevExpress.XtraGantt.Scrolling
 
         protected override Rectangle GetVScrollBounds(Rectangle client)
         {
-            Rectangle selectRect = Rectangle.Empty;
-            selectRect.Size = new Size(VScrollWidth, client.Height - FooterHeight - (ChartHScrollVisible && !IsOverlapScrollbar ? HScrollHeight : 0));
-            selectRect.X = RightToLeft ? client.X : client.Right - VScrollWidth;
-            selectRect.Y = client.Y;
-            return selectRect;
+            Rectangle bounds = Rectangle.Empty;
+            bounds.Size = new Size(VScrollWidth, client.Height - FooterHeight - (ChartHScrollVisible && !IsOverlapScrollbar ? HScrollHeight : 0));
+            bounds.X = RightToLeft ? client.X : client.Right - VScrollWidth;
+            bounds.Y = client.Y;
+            return bounds;
         }
         public virtual int HTreeScrollRange
         {
