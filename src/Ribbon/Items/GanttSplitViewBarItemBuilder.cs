@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace DevExpress.XtraGantt.Ribbon {
     class GanttSplitViewBarItemBuilder : CommandBasedBarItemBuilder {
-        public override void PopulateItems(List<BarItem> items, BarCreationContextBase creationContex) {
+        public override void PopulateItems(List<BarItem> items, BarCreationContextBase creationContext) {
             items.Add(new GanttAllowResizeBarCheckItem());
             var panelSubItem = new GanttPanelVisibilityBarSubItem();
             items.Add(panelSubItem);
