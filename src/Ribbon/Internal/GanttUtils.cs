@@ -31,8 +31,7 @@ namespace DevExpress.XtraGantt.Ribbon.Internal {
             return control;
         }
         public static DevExpress.XtraBars.Ribbon.RibbonControl CreateRibbon() {
-            RibbonControl ribbon = new DevExpress.XtraBars.Ribbon.RibbonControl();
-            return ribbon;
+            return new DevExpress.XtraBars.Ribbon.RibbonControl();
         }
 
         public static void SetupRibbon(DevExpress.XtraBars.Ribbon.RibbonControl ribbon, Control ganttParentContainer = null) {
