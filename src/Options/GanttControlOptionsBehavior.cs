@@ -24,7 +24,7 @@ namespace DevExpress.XtraGantt.Options {
 			get {
 				if(legacyScheduleMode.HasValue)
 					return legacyScheduleMode.Value;
-				return (int)WindowsFormsSettings.DefaultSettingsCompatibilityMode <= 6;
+				return WindowsFormsSettings.DefaultSettingsCompatibilityMode <= SettingsCompatibilityMode.v19_2;
 			}
 			set {
 				var oldValue = legacyScheduleMode;
