@@ -26,13 +26,13 @@ namespace DevExpress.XtraGantt.Printing {
                 if(element.Image.HasSvgImage) {
                     Matrix currentTransform = cache.TransformMatrix;
                     SvgPalette palette = element.Image.SvgPalettes[0].Clone();
-                    SvgBitmap bm;
-                    if(!PrintSkinImages.TryGetValue(element.ElementName, out bm)) {
+                    SvgBitmap svgImage;
+                    if(!PrintSkinImages.TryGetValue(element.ElementName, out svgImage)) {
                         element.Image.LoadSvgImages();
-                        bm = element.Image.SvgImages[0];
-                        PrintSkinImages.Add(element.ElementName, bm);
+                        svgImage = element.Image.SvgImages[0];
+                        PrintSkinImages.Add(element.ElementName, svgImage);
                     }
-                    Draw(cache, bm, elemInfo, color, palette, currentTransform);
+                    Draw(cache, svgImage, elemInfo, color, palette, currentTransform);
                 }
                 else
                     base.DrawColoredSkinElement(cache, elemInfo, color);
@@ -40,9 +40,9 @@ namespace DevExpress.XtraGantt.Printing {
             else
                 base.DrawColoredSkinElement(cache, elemInfo, color);
         }
-        void Draw(GraphicsCache cache, SvgBitmap bm, SkinElementInfo elemInfo, Color color, SvgPalette svgPalette, Matrix currentTransform) {
+        void Draw(GraphicsCache cache, SvgBitmap svgImage, SkinElementInfo elemInfo, Color color, SvgPalette svgPalette, Matrix currentTransform) {
             cache.TranslateTransform(elemInfo.Bounds.X, elemInfo.Bounds.Y);
-            DrawSvgBitmap(cache, color, svgPalette, bm);
+            DrawSvgBitmap(cache, color, svgPalette, svgImage);
             cache.SetTransformMatrix(currentTransform);
         }
         void DrawSvgBitmap(GraphicsCache cache, Color color, SvgPalette palette, SvgBitmap svgBitmap) {
