@@ -116,12 +116,12 @@ namespace DevExpress.XtraGantt {
 			this.GanttControl.ElementsLookAndFeelInternal.EnablePrint(false);
 		}
 		internal Bitmap GetPageBitmap(Graphics g, Rectangle srcRect) {
-			Bitmap bm = new Bitmap(srcRect.Width, srcRect.Height);
+			Bitmap pageBitmap = new Bitmap(srcRect.Width, srcRect.Height);
 			PrepareAndDraw(g, srcRect, (width, height) => {
-				bm.Dispose();
-				bm = DrawToBitmap(srcRect, width, height);
+				pageBitmap.Dispose();
+				pageBitmap = DrawToBitmap(srcRect, width, height);
 			});
-			return bm;
+			return pageBitmap;
 		}
 		Bitmap DrawToBitmap(Rectangle srcRect, int width, int height) {
 			var bm = DevExpress.Utils.ElementBitmapPainter.Draw(cache => {
