@@ -124,11 +124,10 @@ namespace DevExpress.XtraGantt {
 			return pageBitmap;
 		}
 		Bitmap DrawToBitmap(Rectangle srcRect, int width, int height) {
-			var bm = DevExpress.Utils.ElementBitmapPainter.Draw(cache => {
+			return DevExpress.Utils.ElementBitmapPainter.Draw(cache => {
 				cache.ClipInfo.MaximumBounds = new Rectangle(0, 0, srcRect.X + width, srcRect.Y + height);
 				this.GanttControl.PrintPainter.DoDraw(this.GanttControl.PrintViewInfo, cache);
 			}, new Size(width, height), new Point(srcRect.X, srcRect.Y));
-			return bm;
 		}
 		RectangleF GetPrintBounds() {
 			this.GanttControl.ElementsLookAndFeelInternal.EnablePrint(true);
