@@ -148,8 +148,7 @@ namespace DevExpress.XtraGantt {
 			return (int)System.Math.Ceiling(size / printSize);
 		}
 		RectangleF[] SplitToPages(SizeF pageSize, MarginsF margin, RectangleF printBounds) {
-			var invMargins = margin.Invert();
-			SizeF availSize = GanttPrintDocumentHelper.InflateSize(pageSize, invMargins);
+			SizeF availSize = GanttPrintDocumentHelper.InflateSize(pageSize, margin.Invert());
 			availSize = new SizeF((float)System.Math.Ceiling(availSize.Width), (float)System.Math.Ceiling(availSize.Height));
 			Rows = GetPageCount(printBounds.Height, availSize.Height);
 			Columns = GetPageCount(printBounds.Width, availSize.Width);
