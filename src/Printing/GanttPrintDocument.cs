@@ -11,11 +11,11 @@ namespace DevExpress.XtraGantt {
 			get {
 				if(paperSizes == null) {
 					PaperSizeCollection assignedPaperSizes = base.PaperSizes;
-					PaperSize[] pages = new PaperSize[assignedPaperSizes.Count];
+					PaperSize[] sizes = new PaperSize[assignedPaperSizes.Count];
 					for(int paperSizeIndex = 0; paperSizeIndex < assignedPaperSizes.Count; paperSizeIndex++) {
-						pages[paperSizeIndex] = assignedPaperSizes[paperSizeIndex];
+						sizes[paperSizeIndex] = assignedPaperSizes[paperSizeIndex];
 					}
-					paperSizes = new PaperSizeCollection(pages);
+					paperSizes = new PaperSizeCollection(sizes);
 				}
 				return paperSizes;
 			}
