@@ -26,15 +26,15 @@ namespace DevExpress.XtraGantt.Printing {
             DevExpress.Skins.SkinElementInfo info = new DevExpress.Skins.SkinElementInfo(viewInfo.GetHeaderSkinElement(), column.VisibleHeaderBounds);
             Image img = info.Element.Image.Image;
             if (img != null) {
-                Color c = ((Bitmap)img).GetPixel(img.Width / 2, img.Height / 2);
-                cache.FillRectangle(cache.GetSolidBrush(c), column.VisibleHeaderBounds);
-                GanttControlViewInfo v = viewInfo.GanttViewInfo;
-                int gScale = v.ScaleIntegerInternal(1);
-                Rectangle verticalLineR = new Rectangle(column.VisibleHeaderBounds.Right - gScale, column.VisibleHeaderBounds.Y, gScale, column.VisibleHeaderBounds.Height);
-                Color vLineColor = v.PaintAppearance.ChartVertLine.GetBackColor();
+                Color headerColor = ((Bitmap)img).GetPixel(img.Width / 2, img.Height / 2);
+                cache.FillRectangle(cache.GetSolidBrush(headerColor), column.VisibleHeaderBounds);
+                GanttControlViewInfo ganttViewInfo = viewInfo.GanttViewInfo;
+                int lineWidth = ganttViewInfo.ScaleIntegerInternal(1);
+                Rectangle verticalLineR = new Rectangle(column.VisibleHeaderBounds.Right - lineWidth, column.VisibleHeaderBounds.Y, lineWidth, column.VisibleHeaderBounds.Height);
+                Color vLineColor = ganttViewInfo.PaintAppearance.ChartVertLine.GetBackColor();
                 cache.FillRectangle(vLineColor, verticalLineR);
-                Color hLineColor = v.PaintAppearance.ChartHorzLine.GetBackColor();
-                Rectangle horizontalLineR = new Rectangle(column.VisibleHeaderBounds.X,  column.VisibleHeaderBounds.Bottom - gScale,  column.VisibleHeaderBounds.Width, gScale);
+                Color hLineColor = ganttViewInfo.PaintAppearance.ChartHorzLine.GetBackColor();
+                Rectangle horizontalLineR = new Rectangle(column.VisibleHeaderBounds.X,  column.VisibleHeaderBounds.Bottom - lineWidth,  column.VisibleHeaderBounds.Width, lineWidth);
                 cache.FillRectangle(hLineColor, horizontalLineR);
             }
             viewInfo.GanttViewInfo.PaintAppearance.ChartTimescaleRuler.DrawString(cache, column.Text, Rectangle.Round(column.TextBounds));          
