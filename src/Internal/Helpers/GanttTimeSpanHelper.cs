@@ -101,11 +101,11 @@ namespace DevExpress.XtraGantt.Internal.Helpers {
             return span.Ticks;
         }
         public static long HoursToTicks(int hours) {
-            return hours * 36000000000L;
+            return hours * TimeSpan.TicksPerHour;
         }
         public static long MinutesToTicks(int minutes) {
-            return minutes * 600000000L;
+            return minutes * TimeSpan.TicksPerMinute;
         }
-        public static long TicksPerDay { get { return 864000000000; } } 
+        public static long TicksPerDay { get { return TimeSpan.TicksPerDay; } } 
     }
 }
