@@ -10,16 +10,16 @@ namespace DevExpress.XtraGantt.Internal.Scheduling {
 
         void EnsureCapacity(int min) {
             if(_items.Length >= min) return;
-            int num = (_items.Length == 0) ? 4 : _items.Length * 2;
-            if((uint)num > 2146435071) {
-                num = 2146435071;
+            int newCapacity = (_items.Length == 0) ? 4 : _items.Length * 2;
+            if((uint)newCapacity > 2146435071) {
+                newCapacity = 2146435071;
             }
-            if(num < min) {
-                num = min;
+            if(newCapacity < min) {
+                newCapacity = min;
             }
-            T[] objArray = new T[num];
-            if(_size > 0) Array.Copy(_items, 0, objArray, 0, _size);
-            _items = objArray;
+            T[] newItems = new T[newCapacity];
+            if(_size > 0) Array.Copy(_items, 0, newItems, 0, _size);
+            _items = newItems;
         }
         internal void SetCollection(T[] items){
             _items = items;
@@ -129,16 +129,16 @@ namespace DevExpress.XtraGantt.Internal.Scheduling {
         }
         internal void EnsureCapacity(int min) {
             if(_items.Length >= min) return;
-            int num = (_items.Length == 0) ? 4 : _items.Length * 2;
-            if((uint)num > 2146435071) {
-                num = 2146435071;
+            int newCapacity = (_items.Length == 0) ? 4 : _items.Length * 2;
+            if((uint)newCapacity > 2146435071) {
+                newCapacity = 2146435071;
             }
-            if(num < min) {
-                num = min;
+            if(newCapacity < min) {
+                newCapacity = min;
             }
-            T[] objArray = new T[num];
-            if(_size > 0) Array.Copy(_items, 0, objArray, 0, _size);
-            _items = objArray;
+            T[] newItems = new T[newCapacity];
+            if(_size > 0) Array.Copy(_items, 0, newItems, 0, _size);
+            _items = newItems;
         }
 
         public bool Remove(T item) {
