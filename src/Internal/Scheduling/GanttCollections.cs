@@ -70,27 +70,27 @@ namespace DevExpress.XtraGantt.Internal.Scheduling {
                 return;
             if((uint)index > (uint)_size)
                 return;
-            ICollection<T> is2 = collection as ICollection<T>;
-            if(is2 != null) {
-                int count = is2.Count;
+            ICollection<T> source = collection as ICollection<T>;
+            if(source != null) {
+                int count = source.Count;
                 if(count > 0) {
                     this.EnsureCapacity(_size + count);
                     if(index < _size) {
                         Array.Copy(_items, index, _items, index + count, _size - index);
                     }
-                    if(this == is2) {
+                    if(this == source) {
                         Array.Copy(_items, 0, _items, index, index);
                         Array.Copy(_items, index + count, _items, index * 2, _size - index);
                     } else {
-                        T[] array = new T[count];
-                        is2.CopyTo(array, 0);
-                        array.CopyTo(_items, index);
+                        T[] copy = new T[count];
+                        source.CopyTo(copy, 0);
+                        copy.CopyTo(_items, index);
                     }
                     _size += count;
                 }
             } else {
-                foreach(T t in collection) 
-                    this.Insert(index++, t);
+                foreach(T item in collection) 
+                    this.Insert(index++, item);
             }
         }
         private void InsertCore(int index, T item) {
