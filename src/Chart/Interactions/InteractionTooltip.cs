@@ -116,12 +116,12 @@ namespace DevExpress.XtraGantt.Chart.Interactions {
 				float window_X = x + contentMargins.Left;
 				float window_Y = y + contentMargins.Top - GetFontInternalLeading(headerInfo);
 				HeaderBounds = new RectangleF(window_X, (window_Y), headerInfo.Bounds.Width, headerInfo.Bounds.Height);
-				float caption1Y = window_X, caption1X = CalcValueYLayoutVert(headerInfo, caption1Info, window_Y, vOffset);
-				Caption1Bounds = new RectangleF(caption1Y, caption1X, caption1Info.Bounds.Width, caption1Info.Bounds.Height);
-				float value1Y = CalcValueYLayoutVert(caption1Info, value1Info, caption1X, vCaptionOffset);
-				Value1Bounds = new RectangleF(caption1Y, (value1Y), value1Info.Bounds.Width, value1Info.Bounds.Height);
-				Caption2Bounds = new RectangleF(Caption1Bounds.Right + hOffset, caption1X, caption2Info.Bounds.Width, caption2Info.Bounds.Height);
-				float value2Y = CalcValueYLayoutVert(caption2Info, value2Info, caption1X, vCaptionOffset);
+				float caption1X = window_X, caption1Y = CalcValueYLayoutVert(headerInfo, caption1Info, window_Y, vOffset);
+				Caption1Bounds = new RectangleF(caption1X, caption1Y, caption1Info.Bounds.Width, caption1Info.Bounds.Height);
+				float value1Y = CalcValueYLayoutVert(caption1Info, value1Info, caption1Y, vCaptionOffset);
+				Value1Bounds = new RectangleF(caption1X, (value1Y), value1Info.Bounds.Width, value1Info.Bounds.Height);
+				Caption2Bounds = new RectangleF(Caption1Bounds.Right + hOffset, caption1Y, caption2Info.Bounds.Width, caption2Info.Bounds.Height);
+				float value2Y = CalcValueYLayoutVert(caption2Info, value2Info, caption1Y, vCaptionOffset);
 				Value2Bounds = new RectangleF(Caption2Bounds.X, value2Y, value2Info.Bounds.Width, value2Info.Bounds.Height);
 				TooltipBounds = new RectangleF(x, y, width, height);
 			}
