@@ -113,10 +113,10 @@ namespace DevExpress.XtraGantt.Chart.Interactions {
 				int height = Math.Max(calcHeightLeftSide, calcHeightRightSide) + contentMargins.Height;
 				float x = CalcInteractionTooltipX(timescaleContentBounds, width, tooltipWidthOffset);
 				float y = CalcInteractionTooltipY(timescaleContentBounds, height, tooltipWidthOffset);
-				float window_X = x + contentMargins.Left;
-				float window_Y = y + contentMargins.Top - GetFontInternalLeading(headerInfo);
-				HeaderBounds = new RectangleF(window_X, (window_Y), headerInfo.Bounds.Width, headerInfo.Bounds.Height);
-				float caption1X = window_X, caption1Y = CalcValueYLayoutVert(headerInfo, caption1Info, window_Y, vOffset);
+				float windowX = x + contentMargins.Left;
+				float windowY = y + contentMargins.Top - GetFontInternalLeading(headerInfo);
+				HeaderBounds = new RectangleF(windowX, (windowY), headerInfo.Bounds.Width, headerInfo.Bounds.Height);
+				float caption1X = windowX, caption1Y = CalcValueYLayoutVert(headerInfo, caption1Info, windowY, vOffset);
 				Caption1Bounds = new RectangleF(caption1X, caption1Y, caption1Info.Bounds.Width, caption1Info.Bounds.Height);
 				float value1Y = CalcValueYLayoutVert(caption1Info, value1Info, caption1Y, vCaptionOffset);
 				Value1Bounds = new RectangleF(caption1X, (value1Y), value1Info.Bounds.Width, value1Info.Bounds.Height);
@@ -331,9 +331,9 @@ namespace DevExpress.XtraGantt.Chart.Interactions {
 			this.header = header;
 		}
 		StringInfo CalcStringInfo(GraphicsCache cache, AppearanceObject app, string str, int width) {
-			StringCalculateArgs args1 = new StringCalculateArgs(cache, app, TextOptions, str, new Rectangle(0, 0, width, 0));
-			args1.AllowSimpleString = false;
-			return StringPainter.Default.Calculate(args1);
+			StringCalculateArgs args = new StringCalculateArgs(cache, app, TextOptions, str, new Rectangle(0, 0, width, 0));
+			args.AllowSimpleString = false;
+			return StringPainter.Default.Calculate(args);
 		}
 		public void Draw(GraphicsCache cache) {
 			tooltip.Bounds = Rectangle.Round(TooltipBounds);
