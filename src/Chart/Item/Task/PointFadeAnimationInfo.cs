@@ -36,7 +36,7 @@ namespace DevExpress.XtraGantt.Chart.Item.Task {
 			return Start + (End - Start) * progress;
 		}
 		public float GetProgress() {
-			float curTick = sw.ElapsedMilliseconds * 10000f;
+			float curTick = sw.ElapsedMilliseconds * TimeSpan.TicksPerMillisecond;
 			float elapsed = curTick < DelayTicks ? 0 : curTick;
 			return Math.Min(1, elapsed / AnimationLength);
 		}
