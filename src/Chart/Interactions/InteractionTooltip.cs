@@ -455,9 +455,9 @@ namespace DevExpress.XtraGantt.Chart.Interactions {
 			return Start + (End - Start) * k;
 		}
 		public float GetProgress() {
-			float tickCount = sw.ElapsedMilliseconds * 10000;
+			float tickCount = sw.ElapsedMilliseconds * TimeSpan.TicksPerMillisecond;
 			float xValueToUse = tickCount < DelayTicks ? 0 : tickCount;
-			return Math.Min(1, (float)(xValueToUse / AnimationLength));
+			return Math.Min(1, xValueToUse / AnimationLength);
 		}
 		protected override void FrameStepCore(float k) {
 			base.FrameStepCore(k);
