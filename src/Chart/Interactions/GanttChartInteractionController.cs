@@ -12,14 +12,14 @@ using DevExpress.XtraGantt.ViewInfo;
 namespace DevExpress.XtraGantt.Chart.Interactions {
     public class GanttChartInteractionController {
         readonly Timer AutoScrollTimer;
-        readonly System.Diagnostics.Stopwatch Timer;
+        readonly System.Diagnostics.Stopwatch AutoScrollStopwatch;
         Dictionary<InteractionType, IInteraction> interactions;
         public GanttChartInteractionController(GanttChartHandler handler) {
             Handler = handler;
             AutoScrollTimer = new Timer();
             AutoScrollTimer.Interval = 2;
             AutoScrollTimer.Tick += OnAutoScrollTimerTick;
-            Timer = new System.Diagnostics.Stopwatch();
+            AutoScrollStopwatch = new System.Diagnostics.Stopwatch();
         }
         Dictionary<InteractionType, IInteraction> Interactions {
             get {
@@ -223,13 +223,13 @@ namespace DevExpress.XtraGantt.Chart.Interactions {
             }
             ScrollDirection = AutoScrollDirection.None;
             AutoScrollTimer.Stop();
-            Timer.Stop();
+            AutoScrollStopwatch.Stop();
         }
         void RunTimerCore() {
             if (AutoScrollTimer.Enabled) {
                 return;
             }
-            Timer.Restart();
+            AutoScrollStopwatch.Restart();
             AutoScrollTimer.Start();
             CurrentContentLeftTicks = ViewInfo.GetDateByPosition(ViewInfo.GanttViewInfo.GanttViewRects.ChartRect.Left).Ticks;
         }
@@ -237,7 +237,7 @@ namespace DevExpress.XtraGantt.Chart.Interactions {
         void OnAutoScrollTimerTick(object sender, System.EventArgs e) {
             if(ScrollDirection == AutoScrollDirection.None)
                 return;
-            float millisec = (float)Timer.ElapsedMilliseconds / (float)200;
+            float millisec = (float)AutoScrollStopwatch.ElapsedMilliseconds / (float)200;
             int absScrollSpeed = ScrollDirection == AutoScrollDirection.Left ? -120 : 120;
             double timescaleUnitWidth = ViewInfo.RulerCalculator.GetTimescaleUnitWidth(GanttTimescaleUnit.Minute);
             double timespanPerPixel = TimeSpan.TicksPerMinute / timescaleUnitWidth;
@@ -270,7 +270,7 @@ namespace DevExpress.XtraGantt.Chart.Interactions {
             if(StartContentTicks > CurrentContentLeftTicks) StartContentTicks = CurrentContentLeftTicks;
             if(CurrentContentLeftTicks + contentWidthTicks > EndContentTicks) EndContentTicks = CurrentContentLeftTicks + contentWidthTicks;
 
-            Timer.Restart();
+            AutoScrollStopwatch.Restart();
             ViewInfo.SetContentOffsetInternal(ViewInfo.ContentOffset - movingPixels);
             ViewInfo.GanttViewInfo.UpdateChart();
         }
@@ -281,7 +281,7 @@ namespace DevExpress.XtraGantt.Chart.Interactions {
         }
         public void EndInteraction() {
             AutoScrollTimer.Stop();
-            Timer.Stop();
+            AutoScrollStopwatch.Stop();
             if(IsInInteraction) {
                 Interaction.End();
 
