@@ -237,7 +237,7 @@ namespace DevExpress.XtraGantt.Chart.Interactions {
         void OnAutoScrollTimerTick(object sender, System.EventArgs e) {
             if(ScrollDirection == AutoScrollDirection.None)
                 return;
-            float millisec = (float)AutoScrollStopwatch.ElapsedMilliseconds / (float)200;
+            float millisec = (float)AutoScrollStopwatch.ElapsedMilliseconds / 200;
             int absScrollSpeed = ScrollDirection == AutoScrollDirection.Left ? -120 : 120;
             double timescaleUnitWidth = ViewInfo.RulerCalculator.GetTimescaleUnitWidth(GanttTimescaleUnit.Minute);
             double timespanPerPixel = TimeSpan.TicksPerMinute / timescaleUnitWidth;
