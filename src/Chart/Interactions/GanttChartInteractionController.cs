@@ -243,8 +243,7 @@ namespace DevExpress.XtraGantt.Chart.Interactions {
             double timespanPerPixel = TimeSpan.TicksPerMinute / timescaleUnitWidth;
 
             long scrollTicks = (long)(absScrollSpeed * millisec * timespanPerPixel);
-            long currentContentLeftTicks = ViewInfo.GetDateByPosition(ViewInfo.GanttViewInfo.GanttViewRects.ChartRect.Left).Ticks;
-            long newContentLeftTicks = currentContentLeftTicks + scrollTicks;
+            long newContentLeftTicks = ViewInfo.GetDateByPosition(ViewInfo.GanttViewInfo.GanttViewRects.ChartRect.Left).Ticks + scrollTicks;
             long contentWidthTicks = (long)(ViewInfo.ContentBounds.Width * timespanPerPixel);
 
             if(TaskInfo != null) {
