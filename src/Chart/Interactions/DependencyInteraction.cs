@@ -201,8 +201,7 @@ namespace DevExpress.XtraGantt.Chart.Interactions {
 		protected Rectangle CalculateRectangleByPoint(PointF pt, RectangleF bounds) {
 			Size b = Size.Round(bounds.Size);
 			Point p = new Point((int)pt.X - b.Width / 2, (int)pt.Y - b.Height / 2);
-			var r = new Rectangle(p, b);
-			return r;
+			return new Rectangle(p, b);
 		}
 		protected virtual DependencyType DetermineDependencyType() {
 			if(StartHitTest.InsideRightPoint && CurrentHitTest != null) {
