@@ -140,9 +140,8 @@ namespace DevExpress.XtraGantt.Chart.Interactions {
 			SetValue2(val2);
 			Size elementSize = ObjectPainter.CalcObjectMinBounds(cache, SkinElementPainter.Default, tooltip).Size;
 			SkinPaddingEdges contentMargins = tooltip.Element.ContentMargins;
-			int hOffset = vi.GanttControl.ScaleDPI.ScaleVertical(11);
-			int vOffset = vi.GanttControl.ScaleDPI.ScaleHorizontal(8);
-			int windowHOffset = vi.GanttControl.ScaleDPI.ScaleVertical(6);
+			int vOffset = vi.GanttControl.ScaleDPI.ScaleVertical(11);
+			int vCaptionOffset = vi.GanttControl.ScaleDPI.ScaleVertical(6);
 			int tooltipWidthOffset = vi.GanttControl.ScaleDPI.ScaleHorizontal(8);
 			Rectangle timescaleContentBounds = vi.TimescaleContentBounds;
 			using(SafeForcedXPaintDpiChange.Create(cache)) { 
@@ -153,23 +152,23 @@ namespace DevExpress.XtraGantt.Chart.Interactions {
 				StringInfo caption2Info = CalcStringInfo(cache, AppearanceCaption, cap2, windowWidth);
 				StringInfo value1Info = CalcStringInfo(cache, AppearanceValue, val1, windowWidth);
 				StringInfo value2Info = CalcStringInfo(cache, AppearanceValue, val2, windowWidth);
-				int valueY = (int)CalcValueYLayoutVert(caption1Info, value1Info, 0, windowHOffset) - GetFontInternalLeading(caption1Info);
-				int caption2Height = (int)CalcValueYLayoutVert(value1Info, caption2Info, 0, hOffset);
-				int value2Height = (int)(CalcValueYLayoutVert(caption2Info, value2Info, 0, windowHOffset) + value2Info.Bounds.Height - GetFontInternalLeading(value2Info));
+				int valueY = (int)CalcValueYLayoutVert(caption1Info, value1Info, 0, vCaptionOffset) - GetFontInternalLeading(caption1Info);
+				int caption2Height = (int)CalcValueYLayoutVert(value1Info, caption2Info, 0, vOffset);
+				int value2Height = (int)(CalcValueYLayoutVert(caption2Info, value2Info, 0, vCaptionOffset) + value2Info.Bounds.Height - GetFontInternalLeading(value2Info));
 				int height = valueY + caption2Height + value2Height + contentMargins.Height - 1;
-				float x = CalcInteractionTooltipX(timescaleContentBounds, width, vOffset);
-				float y = CalcInteractionTooltipY(timescaleContentBounds, height, vOffset);
+				float x = CalcInteractionTooltipX(timescaleContentBounds, width, tooltipWidthOffset);
+				float y = CalcInteractionTooltipY(timescaleContentBounds, height, tooltipWidthOffset);
 				float headerX = x + contentMargins.Left;
 				float headerY = y + contentMargins.Top;
 				HeaderBounds = new RectangleF(headerX, headerY, headerInfo.Bounds.Width, headerInfo.Bounds.Height);
 				float captionX = x + contentMargins.Left;
-				float captionY = (HeaderBounds.Bottom > headerY ? (HeaderBounds.Bottom + hOffset) : headerY) - GetFontInternalLeading(caption1Info) - 1;
+				float captionY = (HeaderBounds.Bottom > headerY ? (HeaderBounds.Bottom + vOffset) : headerY) - GetFontInternalLeading(caption1Info) - 1;
 				Caption1Bounds = new RectangleF(captionX, (captionY), caption1Info.Bounds.Width, caption1Info.Bounds.Height);
-				float value1Y = CalcValueYLayoutVert(caption1Info, value1Info, captionY, windowHOffset);
+				float value1Y = CalcValueYLayoutVert(caption1Info, value1Info, captionY, vCaptionOffset);
 				Value1Bounds = new RectangleF(captionX, value1Y, value1Info.Bounds.Width, value1Info.Bounds.Height);
-				float caption2Y = CalcValueYLayoutVert(value1Info, caption2Info, Value1Bounds.Y, hOffset);
+				float caption2Y = CalcValueYLayoutVert(value1Info, caption2Info, Value1Bounds.Y, vOffset);
 				Caption2Bounds = new RectangleF(captionX, (caption2Y), caption2Info.Bounds.Width, caption2Info.Bounds.Height);
-				float value2Y = CalcValueYLayoutVert(caption2Info, value2Info, Caption2Bounds.Y, windowHOffset);
+				float value2Y = CalcValueYLayoutVert(caption2Info, value2Info, Caption2Bounds.Y, vCaptionOffset);
 				Value2Bounds = new RectangleF(captionX, value2Y, value2Info.Bounds.Width, value2Info.Bounds.Height);
 				TooltipBounds = new RectangleF(x, y, width, height);
 			}
