@@ -123,7 +123,7 @@ namespace DevExpress.XtraGantt {
 			}
 			if(e.ListChangedType == ListChangedType.ItemAdded) {
 				var newItem = DependencyDataController.ListSource[e.NewIndex];
-				AddPredecessors(GetSuccessor(newItem), GetPredecessor(newItem), GetDependencyType(newItem), GetLag(newItem));
+				AddPredecessor(GetSuccessor(newItem), GetPredecessor(newItem), GetDependencyType(newItem), GetLag(newItem));
 				var added = Dependencies[Dependencies.Count - 1];
 				Dependencies.RemoveAt(Dependencies.Count - 1);
 				Dependencies.Insert(e.NewIndex, added);

@@ -319,7 +319,7 @@ namespace DevExpress.XtraGantt {
 				return;
 			}
 			foreach(object item in DependencyDataController.ListSource)
-				AddPredecessors(GetSuccessor(item), GetPredecessor(item), GetDependencyType(item), GetLag(item));
+				AddPredecessor(GetSuccessor(item), GetPredecessor(item), GetDependencyType(item), GetLag(item));
 		}
 		protected virtual void CreateDependenciesCore(GanttControlNode node) {
 			IEnumerable keys = ParseDependencies(GetPredecessors(node));
@@ -328,7 +328,7 @@ namespace DevExpress.XtraGantt {
 			foreach(object key in keys) {
 				GanttControlNode predecessor;
 				if(key != null && keyByNode.TryGetValue(key, out predecessor))
-					AddPredecessors(node, predecessor, DependencyType.FinishToStart, null);
+					AddPredecessor(node, predecessor, DependencyType.FinishToStart, null);
 			}
 		}
 		protected virtual void CreateDependencies(GanttControlNode node) {
@@ -336,13 +336,13 @@ namespace DevExpress.XtraGantt {
 				foreach(object item in DependencyDataController.ListSource) {
 					GanttControlNode successor = GetSuccessor(item);
 					if(successor == node)
-						AddPredecessors(successor, GetPredecessor(item), GetDependencyType(item), GetLag(item));
+						AddPredecessor(successor, GetPredecessor(item), GetDependencyType(item), GetLag(item));
 				}
 			}
 			else
 				CreateDependenciesCore(node);
 		}
-		void AddPredecessors(GanttControlNode node, GanttControlNode predecessorNode, DependencyType type = DependencyType.FinishToStart, TimeSpan? lag = null) {
+		void AddPredecessor(GanttControlNode node, GanttControlNode predecessorNode, DependencyType type = DependencyType.FinishToStart, TimeSpan? lag = null) {
 			GanttControlDependency dependency = CreateDependency(predecessorNode, node);
 			dependencies.Add(dependency);
 			dependency.Type = type;
