@@ -84,14 +84,14 @@ namespace DevExpress.XtraGantt {
 			if(DependencyDataController.PredIdDescriptor == null)
 				return null; 
 			GanttControlNode node = null;
-			keyByNode.TryGetValue(DependencyDataController.PredIdDescriptor.GetValue(item), out node);
+			nodeByKey.TryGetValue(DependencyDataController.PredIdDescriptor.GetValue(item), out node);
 			return node;
 		}
 		GanttControlNode GetSuccessor(object item) {
 			if(DependencyDataController.SuccIdDescriptor == null)
 				return null;
 			GanttControlNode node = null;
-			keyByNode.TryGetValue(DependencyDataController.SuccIdDescriptor.GetValue(item), out node);
+			nodeByKey.TryGetValue(DependencyDataController.SuccIdDescriptor.GetValue(item), out node);
 			return node;
 		}
 		TimeSpan GetLag(object item) {

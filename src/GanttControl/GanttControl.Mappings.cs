@@ -172,12 +172,12 @@ namespace DevExpress.XtraGantt {
 				if(IsUnboundMode || base.Data.DataType == XtraTreeList.Internal.DataType.ServerMode) {
 					if(((IsSimpleMode = Data.GetDataColumnInfo(TreeListMappings.KeyFieldName) == null))) {
 						dependencies.Clear();
-						if(keyByNode != null)
-							keyByNode.Clear();
+						if(nodeByKey != null)
+							nodeByKey.Clear();
 						ClearDependenciesInTasks();
 						return;
 					} else {
-						CreateKeyByNodeCache(Data.DataList.Count, NodesIterator.All);
+						CreateNodeByKeyCache(Data.DataList.Count, NodesIterator.All);
 						CreateAllDependencies();
 						LayoutChanged();
 					}

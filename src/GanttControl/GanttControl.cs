@@ -120,7 +120,7 @@ namespace DevExpress.XtraGantt {
 
 		System.Diagnostics.Stopwatch ZoomController = new System.Diagnostics.Stopwatch();
 		bool enableChartTouchMode;
-		Dictionary<object, GanttControlNode> keyByNode;
+		Dictionary<object, GanttControlNode> nodeByKey;
 		internal bool TasksAreLoaded;
 		bool IsSimpleMode;
 		TaskSchedulingStrategyBase schedulingStrategyCore;
@@ -261,7 +261,7 @@ namespace DevExpress.XtraGantt {
 			IsSimpleMode = false;
 			int count = Data.DataList.Count;
 			IEnumerable<TreeListNode> nodes = NodesIterator.All;
-			CreateKeyByNodeCache(count, nodes);
+			CreateNodeByKeyCache(count, nodes);
 			GanttControlTask[] tasks = new GanttControlTask[count];
 			foreach(GanttControlNode node in nodes) {
 				GanttControlTask task = CreateTask(node, true);
@@ -286,13 +286,13 @@ namespace DevExpress.XtraGantt {
 		protected virtual GanttControlTask CreateTaskCore() {
 			return new GanttControlTask();
 		}
-		void CreateKeyByNodeCache(int count, IEnumerable enumerator) {
-			if(keyByNode == null)
-				keyByNode = new Dictionary<object, GanttControlNode>(count);
-			keyByNode.Clear();
+		void CreateNodeByKeyCache(int count, IEnumerable enumerator) {
+			if(nodeByKey == null)
+				nodeByKey = new Dictionary<object, GanttControlNode>(count);
+			nodeByKey.Clear();
 			foreach(GanttControlNode node in enumerator) {
 				object key = GetNodeKey(node);
-				keyByNode.Add(key, node);
+				nodeByKey.Add(key, node);
 				node.Key = key;
 			}
 		}
@@ -327,7 +327,7 @@ namespace DevExpress.XtraGantt {
 				return;
 			foreach(object key in keys) {
 				GanttControlNode predecessor;
-				if(key != null && keyByNode.TryGetValue(key, out predecessor))
+				if(key != null && nodeByKey.TryGetValue(key, out predecessor))
 					AddPredecessor(node, predecessor, DependencyType.FinishToStart, null);
 			}
 		}
@@ -634,7 +634,7 @@ namespace DevExpress.XtraGantt {
 				Tasks.Insert(node.Id, task);
 				if(!IsSimpleMode) {
 					ganttNode.Key = GetNodeKey(ganttNode);
-					keyByNode.Add(ganttNode.Key, ganttNode);
+					nodeByKey.Add(ganttNode.Key, ganttNode);
 					CreateDependencies(ganttNode);
 				}
 				UpdateChartStartAndFinish(task);
@@ -646,7 +646,7 @@ namespace DevExpress.XtraGantt {
 				GanttControlTask task = Tasks[id];
 				if(!IsSimpleMode) {
 					GanttControlNode node = task.Node;
-					keyByNode.Remove(task.Node.Key);
+					nodeByKey.Remove(task.Node.Key);
 					for(int i = 0; i < node.Successors.Count; i++) {
 						GanttControlDependency dependency = node.Successors[i];
 						if(dependency != null) {
@@ -847,9 +847,9 @@ namespace DevExpress.XtraGantt {
 			GanttControlTask task = Tasks[id];
 			object key = GetNodeKey(task.Node);
 			if(!IsSimpleMode && key != task.Node.Key) {
-				keyByNode.Remove(task.Node.Key);
+				nodeByKey.Remove(task.Node.Key);
 				task.Node.Key = key;
-				keyByNode.Add(key, task.Node);
+				nodeByKey.Add(key, task.Node);
 			}
 			if(descriptor == null || string.IsNullOrEmpty(descriptor.Name))
 				return;
