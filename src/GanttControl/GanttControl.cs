@@ -686,7 +686,7 @@ namespace DevExpress.XtraGantt {
 				return true;
 			}
 			if(name == ChartMappings.InteractionTooltipTextFieldName) {
-				NameValueChanged(id);
+				TooltipTextValueChanged(id);
 				return true;
 			}
 			if(name == ChartMappings.PredecessorsFieldName) {
@@ -701,7 +701,7 @@ namespace DevExpress.XtraGantt {
 		void TextValueChanged(int id) {
 			Tasks[id].Text = GetText(id);
 		}
-		void NameValueChanged(int id) {
+		void TooltipTextValueChanged(int id) {
 			Tasks[id].TooltipText = GetTooltipText(id);
 		}
 		void ProgressValueChanged(int id) {
@@ -764,7 +764,7 @@ namespace DevExpress.XtraGantt {
 			if(columnName == ChartMappings.TextFieldName)
 				TextValueChanged(node.Id);
 			if(columnName == ChartMappings.InteractionTooltipTextFieldName)
-				NameValueChanged(node.Id);
+				TooltipTextValueChanged(node.Id);
 			if(BaselineSchedulingStrategy.ValidateFieldName(columnName))
 				BaseLineValueChanged(node.Id);
 		}
