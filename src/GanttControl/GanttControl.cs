@@ -1067,9 +1067,9 @@ namespace DevExpress.XtraGantt {
 			}
 			while(queue.count > 0) {
 				GanttControlTask task = queue.Pop();
-				_UpdateChildrenStart(task, false);
+				UpdateChildrenStart(task, false);
 				ScheduleFromStartDateCore(task.Node.Nodes);
-				_UpdateParentsTaskStartFinish(task.Node, false);
+				UpdateParentsTaskStartFinish(task.Node, false);
 				for(int i = 0; i < task.Node.Successors.Count; i++) {
 					GanttControlDependency dependency = task.Node.Successors[i];
 					GanttControlTask successorTask = Tasks[dependency.Successor.Id];
@@ -1141,16 +1141,16 @@ namespace DevExpress.XtraGantt {
 			OnStartFinishChangedCore(task, delta);
 		}
 		void OnStartFinishChangedCore(GanttControlTask task, TimeSpan? delta) {
-			_UpdateParentsTaskStartFinish(task.Node, true);
+			UpdateParentsTaskStartFinish(task.Node, true);
 			if(task.Node.HasChildren)
-				_MoveChildrenStart(task, delta);
+				MoveChildrenStart(task, delta);
 			if(task.Node.Successors.Count > 0) {
 				for(int i = 0; i < task.Node.Successors.Count; i++)
 					OnPredecessorChangedCore(task.Node.Successors[i].Successor.Id);
 			}
 		}
 		void OnDurationChangedCore(GanttControlTask task) {
-			_UpdateParentsTaskStartFinish(task.Node, true);
+			UpdateParentsTaskStartFinish(task.Node, true);
 			if(task.Node.Successors.Count > 0) {
 				for(int i = 0; i < task.Node.Successors.Count; i++)
 					OnPredecessorChangedCore(task.Node.Successors[i].Successor.Id);
@@ -1167,10 +1167,10 @@ namespace DevExpress.XtraGantt {
 			while(queue.count > 0) {
 				GanttControlTask task = queue.Pop();
 				if(CheckTaskStartDate(task)) {
-					_UpdateChildrenStart(task, true);
+					UpdateChildrenStart(task, true);
 					for(int i = 0; i < task.Node.Successors.Count; i++)
 						queue.Add(Tasks[task.Node.Successors[i].Successor.Id]);
-					_UpdateParentsTaskStartFinish(task.Node, true);
+					UpdateParentsTaskStartFinish(task.Node, true);
 				}
 			}
 		}
@@ -1208,7 +1208,7 @@ namespace DevExpress.XtraGantt {
 			UpdateChartStartAndFinish(task);
 			task.IsReady = true;
 		}
-		void _MoveChildrenStart(GanttControlTask task, TimeSpan? delta) {
+		void MoveChildrenStart(GanttControlTask task, TimeSpan? delta) {
 			if(!task.Node.HasChildren)
 				return;
 			GanttControlNode parentNode = task.Node;
@@ -1226,7 +1226,7 @@ namespace DevExpress.XtraGantt {
 				}
 				UpdateTaskStartDate(childTask, startDate);
 				changed |= childTask.ScheduledStartDate != startDate;
-				_MoveChildrenStart(childTask, delta);
+				MoveChildrenStart(childTask, delta);
 				for(int j = 0; j < child.Successors.Count; j++) {
 					GanttControlNode successor = child.Successors[j].Successor;
 					if(!Enumerable.Contains<TreeListNode>(parentNode.Nodes, successor) && !outerSuccessors.Contains(successor))
@@ -1234,11 +1234,11 @@ namespace DevExpress.XtraGantt {
 				}
 			}
 			if(changed)
-				_UpdateParentsTaskStartFinish(parentNode.Nodes[0], true);
+				UpdateParentsTaskStartFinish(parentNode.Nodes[0], true);
 			if(outerSuccessors.Count > 0)
 				BreadthFirstTraversalTasks(GetTaskQueue(outerSuccessors));
 		}
-		void _UpdateChildrenStart(GanttControlTask task, bool visitSuccessors = true) {
+		void UpdateChildrenStart(GanttControlTask task, bool visitSuccessors = true) {
 			GanttControlNode parentNode = task.Node;
 			bool changed = false;
 			List<GanttControlNode> successors = new List<GanttControlNode>();
@@ -1249,7 +1249,7 @@ namespace DevExpress.XtraGantt {
 				changed |= childTask.ScheduledStartDate != startDate;
 				if(changed) {
 					UpdateTaskStartDate(childTask, startDate);
-					_UpdateChildrenStart(childTask, visitSuccessors);
+					UpdateChildrenStart(childTask, visitSuccessors);
 					if(visitSuccessors) {
 						for(int j = 0; j < child.Successors.Count; j++) {
 							GanttControlNode successor = child.Successors[j].Successor;
@@ -1262,9 +1262,9 @@ namespace DevExpress.XtraGantt {
 			if(successors.Count > 0)
 				BreadthFirstTraversalTasks(GetTaskQueue(successors));
 			if(changed)
-				_UpdateParentsTaskStartFinish(task.Node.Nodes[0], true);
+				UpdateParentsTaskStartFinish(task.Node.Nodes[0], true);
 		}
-		void _UpdateParentsTaskStartFinish(GanttControlNode node, bool visitSuccessors = true) {
+		void UpdateParentsTaskStartFinish(GanttControlNode node, bool visitSuccessors = true) {
 			GanttControlNode parent = node.ParentNode;
 			while(parent != null) {
 				GanttControlTask parentTask = Tasks[parent.Id];
