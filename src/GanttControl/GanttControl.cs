@@ -1030,11 +1030,11 @@ namespace DevExpress.XtraGantt {
 			visited.Add(id);
 			queue.Add(Tasks[id]);
 		}
-		bool CheckDependencyLoopCore(GanttControlTaskQueue queue, GanttControlNode parentNode, HashSet<int> visited) {
+		bool CheckDependencyLoopCore(GanttControlTaskQueue queue, GanttControlNode targetNode, HashSet<int> visited) {
 			while(queue.count > 0) {
 				GanttControlTask task = queue.Pop();
 				GanttControlNode node = task.Node;
-				if(node == parentNode || CheckDependencyLoopCore(GetTaskQueue(task.Node.Nodes), parentNode, visited))
+				if(node == targetNode || CheckDependencyLoopCore(GetTaskQueue(task.Node.Nodes), targetNode, visited))
 					return true;
 				for(int i = 0; i < node.Successors.Count; i++)
 					AddInTaskQueue(node.Successors[i].Successor.Id, queue, visited);
@@ -1043,7 +1043,7 @@ namespace DevExpress.XtraGantt {
 				for(GanttControlNode parent = node.ParentNode; parent != null; parent = parent.ParentNode) {
 					for(int i = 0; i < parent.Successors.Count; i++)
 						AddInTaskQueue(parent.Successors[i].Successor.Id, queue, visited);
-					if(parent == parentNode)
+					if(parent == targetNode)
 						return true;
 					if(!visited.Contains(parent.Id))
 						visited.Add(parent.Id);
