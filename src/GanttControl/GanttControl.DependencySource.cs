@@ -105,8 +105,7 @@ namespace DevExpress.XtraGantt {
 		DependencyType GetDependencyType(object item) {
 			if(DependencyDataController.DependencyTypeDescriptor == null)
 				return DependencyType.FinishToStart; 
-			var result = (DependencyType)DependencyDataController.DependencyTypeDescriptor.GetValue(item);
-			return result;
+			return (DependencyType)DependencyDataController.DependencyTypeDescriptor.GetValue(item);
 		}
 		void OnDependencySourceListChanged(object sender, ListChangedEventArgs e) {
 			if(e.ListChangedType > ListChangedType.ItemChanged) {
