@@ -106,11 +106,10 @@ namespace DevExpress.XtraGantt {
 			}
 		}
 		protected override void ShowPrintPreviewCore() {
-			IOverlaySplashScreenHandle h = null;
-			h = SplashScreenManager.ShowOverlayForm(this);
+			IOverlaySplashScreenHandle overlayHandle = SplashScreenManager.ShowOverlayForm(this);
 			using(GanttPrintPreviewForm printPreviewForm = new GanttPrintPreviewForm(this)) {
-				if(h != null)
-					SplashScreenManager.CloseOverlayForm(h);
+				if(overlayHandle != null)
+					SplashScreenManager.CloseOverlayForm(overlayHandle);
 				printPreviewForm.ShowDialog(this.FindForm());
 			}
 		}
