@@ -19,9 +19,9 @@ namespace DevExpress.XtraGantt {
         protected void SetValue<T>(string name, T value, ref T prop) {
             if(prop == null && value == null) return;
             if(prop != null && prop.Equals(value)) return;
-            T temp = prop;
+            T oldValue = prop;
             prop = value;
-            OnChanged(new BaseOptionChangedEventArgs(name, temp, value));
+            OnChanged(new BaseOptionChangedEventArgs(name, oldValue, value));
         }
         protected internal virtual void Scale(DevExpress.Utils.DPI.ScaleHelper scaleHelper) {
         }
