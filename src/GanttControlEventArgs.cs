@@ -110,16 +110,16 @@ namespace DevExpress.XtraGantt {
 		}
 	}
 	public class TaskFinishModificationEventArgs : TaskModificationCancelEventArgs {
-		GanttTaskSchedulingInfo si;
-		internal TaskFinishModificationEventArgs(GanttControlNode node, GanttTaskSchedulingInfo si) : base(node) {
-			this.si = si;
+		GanttTaskSchedulingInfo schedulingInfo;
+		internal TaskFinishModificationEventArgs(GanttControlNode node, GanttTaskSchedulingInfo schedulingInfo) : base(node) {
+			this.schedulingInfo = schedulingInfo;
 		}
 		public DateTime? OriginalTaskFinish { get { return ProcessedTask.ScheduledFinishDate; } }
 		public DateTime? CurrentTaskFinish {
-			get { return si.FinishDate; }
+			get { return schedulingInfo.FinishDate; }
 			set {
-				si.FinishDate = value;
-				si.Duration = ProcessedNode.GanttControl.ScheduleCalculator.CalcDuration(si.StartDate, value);
+				schedulingInfo.FinishDate = value;
+				schedulingInfo.Duration = ProcessedNode.GanttControl.ScheduleCalculator.CalcDuration(schedulingInfo.StartDate, value);
 			}
 		}
 	}
@@ -136,14 +136,14 @@ namespace DevExpress.XtraGantt {
 		}
 	}
 	public class TaskMovingEventArgs : TaskModificationCancelEventArgs {
-		GanttTaskSchedulingInfo si;
-		internal TaskMovingEventArgs(GanttControlNode node, GanttTaskSchedulingInfo si) : base(node) {
-			this.si = si;
+		GanttTaskSchedulingInfo schedulingInfo;
+		internal TaskMovingEventArgs(GanttControlNode node, GanttTaskSchedulingInfo schedulingInfo) : base(node) {
+			this.schedulingInfo = schedulingInfo;
 		}
 		public DateTime? OriginalTaskStart { get { return ProcessedTask.ScheduledStartDate; } }
 		public DateTime? OriginalTaskFinish { get { return ProcessedTask.ScheduledFinishDate; } }
-		public DateTime? CurrentTaskStart { get { return si.StartDate; } set { si.StartDate = value; } }
-		public DateTime? CurrentTaskFinish { get { return si.FinishDate; } set { si.FinishDate = value; } }
+		public DateTime? CurrentTaskStart { get { return schedulingInfo.StartDate; } set { schedulingInfo.StartDate = value; } }
+		public DateTime? CurrentTaskFinish { get { return schedulingInfo.FinishDate; } set { schedulingInfo.FinishDate = value; } }
 	}
 	#endregion
 	public class RequestTimescaleRulersEventArgs : EventArgs {
