@@ -118,7 +118,7 @@ namespace DevExpress.XtraGantt {
 		protected internal virtual void OnOptionsSplitterChanged(object sender, BaseOptionChangedEventArgs e) {
 			switch(e.Name) {
 				case "PanelVisibility":
-					ScrollInfo.needRecalScrollBar = true;
+					ScrollInfo.needRecalcScrollBar = true;
 					LayoutChanged();
 					break;
 				case "FixedPanel":

@@ -16,7 +16,7 @@ namespace DevExpress.XtraGantt.Scrolling
         private GanttChartHScrollBar chartHScrollBar;
         private const int VScrollStep = 12;
         private bool lockUpdateScrollBar;
-        internal bool needRecalScrollBar;
+        internal bool needRecalcScrollBar;
         public GanttScrollInfo(GanttControl owner) : base(owner)
         {
             Owner = owner;
@@ -77,7 +77,7 @@ namespace DevExpress.XtraGantt.Scrolling
 
         protected override bool CanCalcScrollBar(Rectangle client)
         {
-            if(needRecalScrollBar || base.CanCalcScrollBar(client))
+            if(needRecalcScrollBar || base.CanCalcScrollBar(client))
             {
                 return true;
             }
@@ -157,7 +157,7 @@ namespace DevExpress.XtraGantt.Scrolling
         {
             base.CalcHScrollBar(client);
             chartHScrollBar.Bounds = GetChartHScrollBounds(client);
-            needRecalScrollBar = false;
+            needRecalcScrollBar = false;
         }
         internal void UpdateChartHScroll(bool visible)
         {
